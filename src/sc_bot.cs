@@ -24,8 +24,8 @@ public class sc_bot : MonoBehaviour {
 
 	public Vector3[] corners;
 	sc_game script_game;
-	sc_man script_man;
-	public sc_man script_man_enemy;
+	sc_man_new script_man;
+	public sc_man_new script_man_enemy;
 
 	NavMeshAgent script_nma;
 
@@ -64,12 +64,12 @@ public class sc_bot : MonoBehaviour {
 
 	void Start () {
 		script_game=GameObject.Find("Game").GetComponent<sc_game>();
-		script_man=GetComponent<sc_man>();
+		script_man=GetComponent<sc_man_new>();
 
 		if(script_game.navmesh){
 
 			// The agent only plans paths. With position and rotation updates off, movement still
-			// goes through sc_man.Run.
+			// goes through sc_man_new.Run.
 			script_nma=gameObject.AddComponent(typeof(NavMeshAgent)) as NavMeshAgent;
 			script_nma.updatePosition=false;
 			script_nma.updateRotation=false;
@@ -97,7 +97,7 @@ public class sc_bot : MonoBehaviour {
 		}
 		script_man.WeaponSelect(weapon_current);
 		if(script_man.weapon_current.type==0){
-			script_man.Defence(false);
+			script_man.Shield(1);
 		}
 		
 		if(tactic_defence){
@@ -187,19 +187,19 @@ public class sc_bot : MonoBehaviour {
 					
 					// A defence roll happens only when the enemy can attack, we are within its
 					// reach + 1.5, and it faces us within 20°.
-					if(script_man_enemy.can_attack && distance<script_man_enemy.weapon_current.info.info[1]+1.5f && Vector3.Angle(enemy.TransformDirection(Vector3.forward),transform.position-enemy.position)<20){
-						if(!script_man.defence && !defence){
+					if(script_man_enemy.kick != 0 && distance<script_man_enemy.weapon_current.info.info[1]+1.5f && Vector3.Angle(enemy.TransformDirection(Vector3.forward),transform.position-enemy.position)<20){
+						if(script_man.shield_index != 1 && !defence){
 							int def_rnd=Random.Range(0,100);
 							defence=true;
 							// def_rnd is 0–99, so defence_num acts as a percentage. The defence
 							// flag stops a second roll in the same rate window.
 							if(def_rnd<=script_man.defence_num){
-								script_man.Defence(false);
+								script_man.Shield(1);
 								can_attack=true;
 							}
 						}
 					}else if(can_attack && distance<script_man.weapon_current.info.info[1]+1.2f){
-						script_man.Attack();
+						script_man.Kick();
 						can_attack=false;
 					}
 					
@@ -223,8 +223,8 @@ public class sc_bot : MonoBehaviour {
 
 					script_man.target_position = enemy.position+new Vector3(0,dif_num,0);
 					
-					script_man.Attack();
-					if(script_man.kick && castle && !tactic_defence && script_man.team!=tactic_team){
+					script_man.Kick();
+					if(script_man.kick != 0 && castle && !tactic_defence && script_man.team!=tactic_team){
 						enemy=null;
 					}
 				}

@@ -24,7 +24,7 @@ public class sc_forest : MonoBehaviour {
     [SerializeField]
     private sc_object_score script_score;
 
-    private sc_man script_man;
+    private sc_man_new script_man;
 
     private ClassGlobalUnit player;
 
@@ -38,10 +38,10 @@ public class sc_forest : MonoBehaviour {
         player.armor[2].value[0] = 586;
         player.armor[3].value[0] = 0;
         player.armor[4].value[0] = 56;
-        player.armor[5].value[0] = 0;
+        player.armor[5].value[0] = 70;
         script_game.CreateUnit(player, 3, 0, spawn_player.position, spawn_player.eulerAngles, true, 0);
         script_game._camera.eulerAngles = spawn_player.eulerAngles;
-        script_man = script_game.player.GetComponent<sc_man>();
+        script_man = script_game.player.GetComponent<sc_man_new>();
         // Weapon selection runs 0.1 s after Start rather than in Start itself.
         Invoke("AfterStart", 0.1f);
     }

@@ -35,7 +35,7 @@ public class sc_forest2 : MonoBehaviour {
 
     public List<Transform> animals = new List<Transform>();
 
-    private sc_man script_man;
+    private sc_man_new script_man;
 
     private ClassGlobalUnit player;
 

@@ -5,7 +5,7 @@ public class sc_hitarea : MonoBehaviour {
     public bool hit;
 
     void OnTriggerStay (Collider _collision) {
-        if (_collision.transform.root.GetComponent<sc_man>() && _collision.transform.root.GetComponent<sc_man>().player && Time.timeScale == 1) {
+        if (_collision.transform.root.GetComponent<sc_man_new>() && _collision.transform.root.GetComponent<sc_man_new>().player && Time.timeScale == 1) {
             hit = true;
         }
     }

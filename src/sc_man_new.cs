@@ -15,6 +15,8 @@ public class sc_man_new : MonoBehaviour
 	public bool death = false;
 	public bool full = false;
 	public bool old_fight = false;
+	public bool runing = false;
+	public bool wanted = false;
 	public int team = 0;
 	public int team_enemy = 1;
 	public int health = 100;
@@ -91,7 +93,9 @@ public class sc_man_new : MonoBehaviour
 		// Registration must happen before CreateUnit and is undone in Death, so the lists only
 		// hold living units.
 		script_game.units.Add(transform);
-		script_game.team_units[team]._transform.Add(transform);
+		// Team -1 bystanders (traders, workers) stay out of the fighting teams.
+		if (team >= 0)
+			script_game.team_units[team]._transform.Add(transform);
 		
 		CreateUnit(unit);
 		
@@ -143,6 +147,21 @@ public class sc_man_new : MonoBehaviour
 		}
 		
 		direction_temp = _direction;
+		
+		// A running unit moves at twice its walking pace.
+		if (runing)
+		{
+			direction_temp *= 2;
+		}
+	}
+	
+	/// <summary>
+	/// Marks the unit as wanted: a warder that has closed in on it calls this, and from then on
+	/// every warder hunts it.
+	/// </summary>
+	public void Wanted () 
+	{
+		wanted = true;
 	}
 
 	public void Damage (float _power, Vector3 _position, int _material, sc_man_new _killer) 
@@ -238,7 +257,8 @@ public class sc_man_new : MonoBehaviour
 			script_fight.DeathUnit(fight_unit);
 		}
 		script_game.units.Remove(transform);
-		script_game.team_units[team]._transform.Remove(transform);
+		if (team >= 0)
+			script_game.team_units[team]._transform.Remove(transform);
 		script_game.death_units.Add(transform);
 	}
 

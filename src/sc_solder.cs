@@ -7,14 +7,14 @@ using UnityEngine;
 public class sc_solder : MonoBehaviour 
 {
 	sc_game script_game;
-	sc_man script_man;
+	sc_man_new script_man;
 	sc_bot script_bot;
 	public bool fighter = false;
 	
 	void Start () 
 	{
 		script_game = GameObject.Find("Game").GetComponent<sc_game>();
-		script_man = GetComponent<sc_man>();
+		script_man = GetComponent<sc_man_new>();
 		script_bot = GetComponent<sc_bot>();
 		
 		if (script_man.weapon_current.type == 0)
@@ -73,7 +73,7 @@ public class sc_solder : MonoBehaviour
 		for (int i = 0; i < script_game.team_units[script_bot.team_enemy]._transform.Count; i++)
 		{
 			_trans = script_game.team_units[script_bot.team_enemy]._transform[i];
-			sc_man temp_man = _trans.GetComponent<sc_man>();
+			sc_man_new temp_man = _trans.GetComponent<sc_man_new>();
 			
 			// The null check comes after GetComponent, so a destroyed entry still fails on the
 			// line above.
@@ -103,7 +103,7 @@ public class sc_solder : MonoBehaviour
 		if (temp)
 		{
 			script_bot.enemy = _target;
-			script_bot.script_man_enemy = temp.GetComponent<sc_man>();
+			script_bot.script_man_enemy = temp.GetComponent<sc_man_new>();
 		}
 	}
 
@@ -139,7 +139,7 @@ public class sc_solder : MonoBehaviour
 		for (int i = 0; i < script_game.team_units[script_bot.team_enemy]._transform.Count; i++)
 		{
 			_trans = script_game.team_units[script_bot.team_enemy]._transform[i];
-			sc_man temp_man = _trans.GetComponent<sc_man>();
+			sc_man_new temp_man = _trans.GetComponent<sc_man_new>();
 			
 			if (_trans && _trans != transform)
 			{
@@ -164,7 +164,7 @@ public class sc_solder : MonoBehaviour
 		if (_target)
 		{
 			script_bot.enemy = _target;
-			script_bot.script_man_enemy = _target.GetComponent<sc_man>();
+			script_bot.script_man_enemy = _target.GetComponent<sc_man_new>();
 			
 			// A melee unit holding its first weapon switches to the second once it finds a target.
 			if (script_man.weapon.Count > 1 && script_man.weapon_index == 0)

@@ -6,18 +6,18 @@ using UnityEngine;
 public class sc_warder : MonoBehaviour 
 {
 	sc_game script_game;
-	sc_man script_man;
-	sc_man script_man_enemy;
+	sc_man_new script_man;
+	sc_man_new script_man_enemy;
 	sc_bot script_bot;
 	
 	void Start () 
 	{
 		script_game = GameObject.Find("Game").GetComponent<sc_game>();
-		script_man = GetComponent<sc_man>();
+		script_man = GetComponent<sc_man_new>();
 		script_bot = GetComponent<sc_bot>();
 		// Warder searches run every second, with the first one staggered.
 		Invoke("FindEnemyWarder", Random.Range(1.0f, 1.2f));
-		// Waits for sc_man to create its weapons before picking the third.
+		// Waits for sc_man_new to create its weapons before picking the third.
 		Invoke("AfterStart", 0.1f);
 	}
 	
@@ -70,7 +70,7 @@ public class sc_warder : MonoBehaviour
 		for (int i = 0; i < script_game.units.Count; i++)
 		{
 			_trans = script_game.units[i];
-			sc_man temp_man = _trans.GetComponent<sc_man>();
+			sc_man_new temp_man = _trans.GetComponent<sc_man_new>();
 			
 			if (_trans && _trans != transform && temp_man.wanted)
 			{
@@ -102,7 +102,7 @@ public class sc_warder : MonoBehaviour
 				}
 				
 				script_man.enemy = temp;
-				script_man_enemy = temp.GetComponent<sc_man>();
+				script_man_enemy = temp.GetComponent<sc_man_new>();
 				script_bot.script_man_enemy = script_man_enemy;
 			}
 			else

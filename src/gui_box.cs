@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class gui_box : MonoBehaviour {
+	public string text;
+	[SerializeField]
+	Rect rect = new Rect(0, 0, 100, 30);
+
+	void OnGUI () {
+		GUI.Box(rect, text);
+	}
+}
