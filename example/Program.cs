@@ -47,7 +47,11 @@ namespace Example
                     Frames(3);
                     break;
                 case "key": Input.Press(Enum.Parse<KeyCode>(arg, true)); Frames(3); break;
-                case "axis": Input.SetAxis(two[0], float.Parse(two[1], CultureInfo.InvariantCulture)); Frames(3); break;
+                case "axis":
+                    int cut = arg.LastIndexOf(' ');
+                    Input.SetAxis(arg.Substring(0, cut).Trim(), float.Parse(arg.Substring(cut + 1), CultureInfo.InvariantCulture));
+                    Frames(3);
+                    break;
                 case "type": Host.Type(two[0], two.Length > 1 ? two[1] : ""); Frames(3); break;
                 case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
                 case "load":

@@ -6,7 +6,7 @@ namespace Example
     /// <summary>The scene list, in the game's build order (Application.loadedLevel indices).</summary>
     public static class Scenes
     {
-        public static readonly string[] Names = { "Global", "Loading", "Castle", "Fight", "Home", "ArmorMan", "Doctor", "Goodsman", "Forest", "Forest2", "Street", "Test" };
+        public static readonly string[] Names = { "Global", "Loading", "Castle", "Fight", "Home", "ArmorMan", "Doctor", "Goodsman", "Forest", "Forest2", "Street", "Test", "Simple" };
         static bool registered;
 
         public static void Register()
@@ -15,7 +15,7 @@ namespace Example
             registered = true;
             Action[] builders = { SceneGlobal.Global, SceneGlobal.Loading, SceneFight.Castle, SceneFight.Fight,
                 SceneTown.Home, SceneTown.ArmorMan, SceneTown.Doctor, SceneTown.Goodsman,
-                SceneTown.Forest, SceneTown.Forest2, SceneTown.Street, SceneTown.Test };
+                SceneTown.Forest, SceneTown.Forest2, SceneTown.Street, SceneTown.Test, SceneFight.Simple };
             for (int i = 0; i < Names.Length; i++)
             {
                 Action build = builders[i];

@@ -14,7 +14,7 @@ namespace Example
             Transform spine = Bone("spine", abdomen, 0.02f);
             Bone("point_0", spine, 0.02f);
             Transform thorax = Bone("thorax", spine, 0.03f);
-            Bone("head", thorax, 0.04f);
+            Bone("head", thorax, 0.03f);
             foreach (string s in new[] { "L", "R" })
             {
                 Transform arm = Bone("upperarm." + s, Bone("shoulder." + s, thorax, 0.03f), 0);

@@ -199,6 +199,7 @@ public class sc_bot : MonoBehaviour {
 							}
 						}
 					}else if(can_attack && distance<script_man.weapon_current.info.info[1]+1.2f){
+						script_man.Enemy(script_man_enemy);
 						script_man.Kick();
 						can_attack=false;
 					}

@@ -111,13 +111,17 @@ public class sc_game : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// An arrow hits: an enemy fighter takes its power, a score target counts one more hit.
+	/// An arrow hits: an enemy fighter or a hunted animal takes its power, a score target counts one
+	/// more hit.
 	/// </summary>
 	public void HitTarget(Transform _shooter, Transform _bullet, Transform _hit){
 		sc_man_new script_man = _hit.GetComponent<sc_man_new>();
 		sc_man_new script_shooter = _shooter.GetComponent<sc_man_new>();
+		int power = _bullet.GetComponent<sc_arrow>().power;
 		if(script_man && script_man.team != script_shooter.team){
-			script_man.Damage(_bullet.GetComponent<sc_arrow>().power, _bullet.position, 1, script_shooter);
+			script_man.Damage(power, _bullet.position, 1, script_shooter);
+		}else if(_hit.GetComponent<sc_animal>()){
+			_hit.GetComponent<sc_animal>().Damage(power);
 		}else if(_hit.GetComponent<sc_object_score>()){
 			_hit.GetComponent<sc_object_score>().score++;
 		}

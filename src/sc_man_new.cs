@@ -86,6 +86,7 @@ public class sc_man_new : MonoBehaviour
 		// differ from 0 and 1 alike.
 		team_enemy = Mathf.Abs(team - 1);
 		health_max = unit.health;
+		health = unit.health;
 		power = unit.power;
 		accuracy = unit.accuracy;
 		level = unit.level;

@@ -16,10 +16,11 @@ public class win_fight_result : MonoBehaviour {
 	void Update () {
 		but_back.text = language.menu_button.language[language.language].text[2];
 		but_fight.text = language.gwn_other.language[language.language].text[7];
+		// The map's help texts for a beaten enemy army (4) and a beaten own army (5).
 		if(script_fight.winner){
-			lab_result.text = language.gwn_other.language[language.language].text[19];
+			lab_result.text = language.gwn_help.language[language.language].text[4];
 		}else{
-			lab_result.text = language.gwn_other.language[language.language].text[20];
+			lab_result.text = language.gwn_help.language[language.language].text[5];
 		}
 		lab_loss_0.text = language.gwn_other.language[language.language].text[9] + " (" + script_fight.unit_loss.unit_0.Count + ") " +
 			language.gwn_other.language[language.language].text[13] + "(" + Solders(script_windows.global_unit_0) + ")";

@@ -45,7 +45,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B1_TestBattleSpawnsTenAgainstTenAndRestarts()
+        public void B1_TestBattleSpawnsTenAgainstTen()
         {
             TestUtil.Start("Fight");
             Assert.Equal(0, Game.units.Count);
@@ -70,6 +70,7 @@ namespace Tests
             while (Team(1).Count > 0) TestUtil.Key(KeyCode.U); // debug key: half of team 1 falls
             Assert.True(Fight.winner);
             Assert.Equal(0f, Time.timeScale);
+            Assert.True(TestUtil.Drawn("The enemy army is beaten!"));
             Assert.True(TestUtil.Drawn("Enemy losses (4)"));
             Assert.Equal(6, fi.FU_1[0].unit[0].count);
             TestUtil.Click("Back");
@@ -244,6 +245,13 @@ namespace Tests
             Assert.Equal(level + 1, me.level);
             Assert.True(Object.FindObjectOfType<sc_info>().add_level);
             Assert.True(TestUtil.Drawn("New level!"));
+            TestUtil.Key(KeyCode.V);
+            Assert.Equal(0, Game.GetComponent<sc_player>().script_camera.index);
+            TestUtil.Key(KeyCode.LeftControl);
+            Assert.Equal(0.5f, me.speed);
+            me.Damage(100000, me.transform.position, 0, null);
+            TestUtil.Wait(3.5f);
+            Assert.Contains(Host.log, l => l.Contains("AdMobShow"));
             Assert.Empty(Host.errors);
         }
 
@@ -261,14 +269,9 @@ namespace Tests
             Assert.Null(bot.squad_target);
         }
 
-        static bool simple;
-
         [Fact]
         public void B6_SimpleControllerMovesAndStrikes()
         {
-            Scenes.Register();
-            if (!simple) Application.AddScene("Simple", () => { Data.Persistent(); SceneFight.Simple(); });
-            simple = true;
             TestUtil.Start("Simple");
             sc_man_new me = Player;
             Vector3 start = me.transform.position;

@@ -59,7 +59,8 @@ namespace Tests
             TestUtil.Start("Doctor");
             Walk("Vertical", 2.5f);
             sc_man_new man = Find<sc_player>().script_man;
-            Assert.Equal(100, man.health);
+            Assert.Equal(500, man.health);
+            man.health = 100;
             // Back closes the doctor's window without healing.
             TestUtil.Click("Talk");
             Assert.True(Open(17));
