@@ -13,12 +13,11 @@ namespace UnityEngine
         public class Drawn
         {
             public string kind, text, owner;
-            public bool value, enabled;
-            public Rect rect;
+            public bool value;
             public override string ToString() => kind + " '" + text + "' by " + owner + (kind == "toggle" ? " = " + value : "");
         }
 
-        internal class Pending { public MonoBehaviour b; public string m; public double due; public float repeat; }
+        internal class Pending { public MonoBehaviour b; public string m; public double due; }
         class Msg { public MethodInfo m; public int argc; public Type arg; }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -73,12 +72,6 @@ namespace UnityEngine
             RefreshTree(go._t);
             return go;
         }
-
-        /// <summary>Scene objects (not prefabs), active or not.</summary>
-        public static List<GameObject> Objects() => objects.FindAll(g => g.InScene);
-
-        /// <summary>First scene object with that name, active or not.</summary>
-        public static GameObject FindAny(string name) => objects.Find(g => g._name == name && g.InScene);
 
         public static void Click(string key) { click = key; last_click_done = false; }
         public static void Type(string object_name, string text) => typed[object_name] = text;
@@ -154,13 +147,12 @@ namespace UnityEngine
             foreach (Pending p in invokes.Where(i => i.due <= now).OrderBy(i => i.due).ToArray())
             {
                 if (!invokes.Remove(p) || p.b.Gone) continue;
-                if (p.repeat > 0) { p.due += p.repeat; invokes.Add(p); }
                 if (!Send(p.b, p.m)) Debug.LogError("Trying to Invoke method: " + p.b.GetType().Name + "." + p.m + " couldn't be called.");
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour b, string m, float t, float repeat) =>
-            invokes.Add(new Pending { b = b, m = m, due = Time.timeD + t, repeat = repeat });
+        internal static void AddInvoke(MonoBehaviour b, string m, float t) =>
+            invokes.Add(new Pending { b = b, m = m, due = Time.timeD + t });
 
         // ---- messages ----
         static Msg Find(Type t, string name, bool withArg)
@@ -251,7 +243,7 @@ namespace UnityEngine
         }
         static void Walk(Transform t, List<Transform> l) { l.Add(t); foreach (Transform c in t._children) Walk(c, l); }
 
-        /// <summary>Awake on first activation, then OnEnable/OnDisable when the live state changes.</summary>
+        /// <summary>Awake on first activation, then OnDisable when the live state goes off.</summary>
         internal static void Refresh(Behaviour b)
         {
             if (b._destroyed || ReferenceEquals(b._go, null)) return;
@@ -266,7 +258,7 @@ namespace UnityEngine
             bool on = live && b._enabled;
             if (on == b._on) return;
             b._on = on;
-            if (!ReferenceEquals(m, null)) Send(m, on ? "OnEnable" : "OnDisable");
+            if (!on && !ReferenceEquals(m, null)) Send(m, "OnDisable");
         }
 
         internal static void RefreshTree(Transform t)
@@ -310,7 +302,6 @@ namespace UnityEngine
             {
                 MonoBehaviour m = b as MonoBehaviour;
                 if (b._on) { b._on = false; if (!ReferenceEquals(m, null)) Send(m, "OnDisable"); }
-                if (!ReferenceEquals(m, null) && b._awake) Send(m, "OnDestroy");
             }
             c._destroyed = true;
             Unregister(c);

@@ -15,7 +15,6 @@ namespace UnityEngine
         [NonSerialized] internal bool _destroyed, _pending;
 
         public virtual string name { get => _name; set => _name = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         static bool Null(Object o) => ReferenceEquals(o, null) || o._destroyed;
@@ -32,8 +31,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static void Destroy(Object obj) => Host.Destroy(obj, 0);
         public static void Destroy(Object obj, float t) => Host.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj, true);
-        public static void DestroyObject(Object obj, float t = 0) => Host.Destroy(obj, t);
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject g = target as GameObject ?? (target as Component)?.gameObject;
@@ -59,16 +56,13 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane }
+    public enum SendMessageOptions { RequireReceiver }
 
     public sealed class GameObject : Object
     {
         internal List<Component> comps = new List<Component>();
         internal Transform _t;
         internal bool _active = true, _asset, _keep;
-        public int layer;
-        public bool isStatic;
         public string tag { get; set; } = "Untagged";
 
         internal GameObject(string name, bool bare)
@@ -78,19 +72,6 @@ namespace UnityEngine
             comps.Add(_t);
         }
         public GameObject(string name) : this(name, true) { Host.objects.Add(this); }
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components) : this(name) { foreach (Type t in components) AddComponent(t); }
-
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            GameObject g = new GameObject(type.ToString());
-            g.AddComponent<MeshRenderer>();
-            if (type == PrimitiveType.Sphere) g.AddComponent<SphereCollider>();
-            else if (type == PrimitiveType.Cube) g.AddComponent<BoxCollider>();
-            else if (type == PrimitiveType.Plane) g.AddComponent<BoxCollider>().size = new Vector3(10, 0, 10);
-            else g.AddComponent<CapsuleCollider>();
-            return g;
-        }
 
         // Walks self and ancestors: false if one is destroyed or a prefab, or (by the flags) pending destroy or inactive.
         internal bool Check(bool needActive, bool allowPending)
@@ -106,7 +87,6 @@ namespace UnityEngine
         internal bool InScene => Check(false, true);
 
         public Transform transform => _t;
-        public GameObject gameObject => this;
         public bool activeSelf => _active;
         public bool activeInHierarchy { get { for (Transform t = _t; !ReferenceEquals(t, null); t = t._parent) if (!t._go._active) return false; return true; } }
         public bool active { get => activeInHierarchy; set => SetActive(value); }
@@ -116,19 +96,10 @@ namespace UnityEngine
             _active = value;
             Host.RefreshTree(_t);
         }
-        public void SetActiveRecursively(bool value)
-        {
-            foreach (Transform t in Host.Subtree(_t)) t._go._active = value;
-            Host.RefreshTree(_t);
-        }
-        public bool CompareTag(string t) => tag == t;
 
         public Component AddComponent(Type type)
         {
             if (type == typeof(Transform)) return _t;
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
             Component c = (Component)Activator.CreateInstance(type, true);
             c._go = this;
             comps.Add(c);
@@ -143,14 +114,8 @@ namespace UnityEngine
             foreach (Component c in comps) if (!c._destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in comps) if (!c._destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
         public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
         public Component[] GetComponents(Type type) => comps.FindAll(c => !c._destroyed && type.IsInstanceOfType(c)).ToArray();
-        public T[] GetComponents<T>() where T : Component => Array.ConvertAll(GetComponents(typeof(T)), c => (T)c);
         public Component GetComponentInChildren(Type type)
         {
             foreach (Transform t in Host.Subtree(_t))
@@ -177,7 +142,6 @@ namespace UnityEngine
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Collider collider => GetComponent<Collider>();
         public AudioSource audio => GetComponent<AudioSource>();
-        public Camera camera => GetComponent<Camera>();
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -186,15 +150,6 @@ namespace UnityEngine
             foreach (Component c in comps.ToArray())
                 if (c is MonoBehaviour m && !m._destroyed && !m._pending && Host.Send(m, methodName, value, value != null)) any = true;
             if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
-        }
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (Transform t in Host.Subtree(_t)) t._go.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = _t; !ReferenceEquals(t, null); t = t._parent) t._go.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
         public static GameObject Find(string name)
@@ -215,13 +170,6 @@ namespace UnityEngine
             foreach (GameObject g in Host.objects) if (g._name == name && g.Check(true, true)) return g;
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject g in Host.objects) if (g.tag == tag && g.Check(true, true)) return g;
-            return null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Host.objects.FindAll(g => g.tag == tag && g.Check(true, true)).ToArray();
     }
 
     public class Component : Object
@@ -232,7 +180,6 @@ namespace UnityEngine
         public override string name { get => _go != null ? _go.name : _name; set { if (_go != null) _go.name = value; else _name = value; } }
         public string tag { get => _go.tag; set => _go.tag = value; }
         public bool active { get => _go.active; set => _go.active = value; }
-        public bool CompareTag(string t) => _go.tag == t;
         // True once this component or its object (or an ancestor) is destroyed or waiting for destruction.
         internal bool Gone
         {
@@ -244,26 +191,14 @@ namespace UnityEngine
             }
         }
 
-        public Component GetComponent(Type type) => _go.GetComponent(type);
-        public Component GetComponent(string type) => _go.GetComponent(type);
         public T GetComponent<T>() where T : Component => _go.GetComponent<T>();
-        public Component[] GetComponents(Type type) => _go.GetComponents(type);
-        public T[] GetComponents<T>() where T : Component => _go.GetComponents<T>();
-        public Component GetComponentInChildren(Type type) => _go.GetComponentInChildren(type);
-        public T GetComponentInChildren<T>() where T : Component => _go.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component => _go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() where T : Component => _go.GetComponentInParent<T>();
 
         public Renderer renderer => _go.renderer;
         public Rigidbody rigidbody => _go.rigidbody;
         public Collider collider => _go.collider;
         public AudioSource audio => _go.audio;
-        public Camera camera => _go.camera;
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _go.SendMessage(methodName, value, options);
-        public void SendMessage(string methodName, SendMessageOptions options) => _go.SendMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _go.BroadcastMessage(methodName, value, options);
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => _go.SendMessageUpwards(methodName, value, options);
     }
 
     public class Behaviour : Component
@@ -275,34 +210,16 @@ namespace UnityEngine
             get => _enabled;
             set { if (_enabled == value) return; _enabled = value; Host.Refresh(this); }
         }
-        public bool isActiveAndEnabled => _enabled && _go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
-        public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time, 0);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Host.invokes.RemoveAll(i => i.b == (object)this);
+        public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time);
         public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.b == (object)this && i.m == methodName);
-        public bool IsInvoking() => Host.invokes.Exists(i => i.b == (object)this);
-        public bool IsInvoking(string methodName) => Host.invokes.Exists(i => i.b == (object)this && i.m == methodName);
-        public static void print(object message) => Debug.Log(message);
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public string tooltip; public TooltipAttribute(string t) { tooltip = t; } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public string header; public HeaderAttribute(string h) { header = h; } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public Type m_Type0, m_Type1, m_Type2;
-        public RequireComponent(Type a, Type b = null, Type c = null) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
-    }
 
     /// <summary>
     /// Instantiate as Unity does it: new component instances (field initializers run), then the serialized fields
@@ -406,7 +323,7 @@ namespace UnityEngine
             List<(Component, Component)> pairs = new List<(Component, Component)>();
             foreach (Transform t in tree)
             {
-                GameObject g = t._go, n = new GameObject(g._name, true) { tag = g.tag, layer = g.layer, isStatic = g.isStatic, _active = g._active };
+                GameObject g = t._go, n = new GameObject(g._name, true) { tag = g.tag, _active = g._active };
                 map[g] = n;
                 map[t] = n._t;
                 pairs.Add((t, n._t));

@@ -7,49 +7,31 @@ namespace UnityEngine
     public struct LayerMask
     {
         int m_Mask;
-        public int value { get => m_Mask; set => m_Mask = value; }
         public static implicit operator int(LayerMask m) => m.m_Mask;
         public static implicit operator LayerMask(int v) => new LayerMask { m_Mask = v };
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        public static int NameToLayer(string n) => Array.IndexOf(names, n) is int i && i >= 0 && n != "" ? i : -1;
-        public static string LayerToName(int l) => l >= 0 && l < names.Length ? names[l] : "";
-        public static int GetMask(params string[] layers) { int m = 0; foreach (string n in layers) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; } return m; }
     }
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public float distance;
         internal Collider c;
-        public Collider collider => c;
-        public Rigidbody rigidbody => c != null ? c.attachedRigidbody : null;
         /// <summary>As in Unity: the attached Rigidbody's transform when there is one, else the collider's.</summary>
         public Transform transform { get { if (c == null) return null; Rigidbody r = c.attachedRigidbody; return r != null ? r.transform : c.transform; } }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force }
 
     public class Rigidbody : Component
     {
-        public float mass = 1, drag = 0, angularDrag = 0.05f;
-        public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
-        public Vector3 angularVelocity;
+        public float mass = 1, angularDrag = 0.05f;
+        public bool isKinematic, freezeRotation;
         [NonSerialized] Vector3 v, last;
         [NonSerialized] bool has_last, set;
         /// <summary>Measured from the movement of the transform over the last frame, unless set this frame.</summary>
         public Vector3 velocity { get => v; set { v = value; set = true; } }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
         // No simulation: forces do not move the body.
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { }
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { }
-        public void MovePosition(Vector3 p) => transform.position = p;
-        public void MoveRotation(Quaternion r) => transform.rotation = r;
-        public void Sleep() { }
-        public void WakeUp() { }
-        public bool IsSleeping() => false;
         internal void Measure()
         {
             Vector3 p = transform.position;
@@ -71,14 +53,6 @@ namespace UnityEngine
         internal virtual bool Inside(Vector3 p) => false;
         internal virtual Vector3 Closest(Vector3 p) => p;
         internal virtual bool Cast(Vector3 o, Vector3 d, out float t, out Vector3 n) { t = 0; n = Vector3.zero; return false; }
-        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
-        {
-            hit = default;
-            if (!Usable || Inside(ray.origin) || !Cast(ray.origin, ray.direction, out float t, out Vector3 n) || t > maxDistance) return false;
-            hit = new RaycastHit { point = ray.GetPoint(t), normal = n, distance = t, c = this };
-            return true;
-        }
-        public Vector3 ClosestPointOnBounds(Vector3 p) => Closest(p);
         internal static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
     }
 
@@ -227,8 +201,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        public const int DefaultRaycastLayers = -5, AllLayers = -1, IgnoreRaycastLayer = 4;
+        public const int DefaultRaycastLayers = -5;
         static Dictionary<long, (Collider, Collider)> touching = new Dictionary<long, (Collider, Collider)>();
 
         internal static void Reset() => touching.Clear();
@@ -242,41 +215,17 @@ namespace UnityEngine
             bool found = false;
             foreach (Collider c in Host.colliders.ToArray())
             {
-                if (c.isTrigger || !c.Usable || c.Inside(origin) || !c.Cast(origin, dir, out float t, out Vector3 n) || t > max) continue;
+                if (c.isTrigger || !c.Usable || c.Inside(origin) || !c.Cast(origin, dir, out float t, out _) || t > max) continue;
                 if (found && t >= hit.distance) continue;
-                hit = new RaycastHit { point = origin + dir * t, normal = n, distance = t, c = c };
+                hit = new RaycastHit { point = origin + dir * t, distance = t, c = c };
                 found = true;
             }
             return found;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction) => Cast(origin, direction, Mathf.Infinity, out _);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask = DefaultRaycastLayers) => Cast(origin, direction, maxDistance, out _);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) => Cast(origin, direction, Mathf.Infinity, out hit);
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers) => Cast(origin, direction, maxDistance, out hit);
-        public static bool Raycast(Ray ray) => Cast(ray.origin, ray.direction, Mathf.Infinity, out _);
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask = DefaultRaycastLayers) => Cast(ray.origin, ray.direction, maxDistance, out _);
-        public static bool Raycast(Ray ray, out RaycastHit hit) => Cast(ray.origin, ray.direction, Mathf.Infinity, out hit);
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask = DefaultRaycastLayers) => Cast(ray.origin, ray.direction, maxDistance, out hit);
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) => Cast(start, end - start, (end - start).magnitude, out _);
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers) => Cast(start, end - start, (end - start).magnitude, out hit);
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            List<RaycastHit> l = new List<RaycastHit>();
-            Ray ray = new Ray(origin, direction);
-            foreach (Collider c in Host.colliders.ToArray())
-                if (!c.isTrigger && c.Raycast(ray, out RaycastHit h, maxDistance)) l.Add(h);
-            return l.ToArray();
-        }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => RaycastAll(ray.origin, ray.direction, maxDistance, layerMask);
-
-        /// <summary>Enabled colliders of active objects (triggers too) within radius of position.</summary>
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) =>
-            Host.colliders.FindAll(c => c.Usable && (c.Closest(position) - position).magnitude <= radius).ToArray();
-
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
-        public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 
         // Alternating projections between two convex shapes: they meet when the points coincide.
         static bool Overlap(Collider a, Collider b)
@@ -312,7 +261,6 @@ namespace UnityEngine
             }
             foreach (KeyValuePair<long, (Collider, Collider)> k in now)
             {
-                if (!touching.ContainsKey(k.Key)) Pair("OnTriggerEnter", k.Value);
                 Pair("OnTriggerStay", k.Value);
             }
             foreach (KeyValuePair<long, (Collider, Collider)> k in touching) if (!now.ContainsKey(k.Key)) Pair("OnTriggerExit", k.Value);
