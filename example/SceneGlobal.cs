@@ -54,13 +54,13 @@ namespace Example
             }
             script_player.player = script_game.unit[0];
 
-            // The menu sits on the map's input layer, which global_windows hides while a window is open.
-            Transform input = Build.Obj("input").transform;
-            Build.Set(gw, "button", Build.Widgets<gui_button2>(input, "menu", 8));
-            gui_button2 king = Build.Add<gui_button2>(Build.Obj("button_king", input));
+            // The menu bar stays on screen; the map's input layer, hidden while a window is open, is apart.
+            Transform menu = Build.Obj("menu").transform;
+            Build.Set(gw, "button", Build.Widgets<gui_button2>(menu, "menu", 8));
+            gui_button2 king = Build.Add<gui_button2>(Build.Obj("button_king", menu));
             king.text = "King";
             Build.Set(gw, "button_king", king);
-            Build.Set(gw, "input", input);
+            Build.Set(gw, "input", Build.Obj("input").transform);
             GameObject cam = Build.Obj("camera");
             cam.tag = "MainCamera";
             Build.Add<Camera>(cam);

@@ -170,7 +170,7 @@ namespace Tests
             TestUtil.Click("Map");
             TestUtil.Click("Sir Edric (8)");
             Assert.True(Open(4));
-            TestUtil.Click("Units");
+            TestUtil.Click("button_units");
             Assert.True(Open(2));
             Assert.True(TestUtil.Drawn("Archer (3)"));
             TestUtil.Click("Back");
@@ -182,7 +182,7 @@ namespace Tests
         {
             NewGame();
             Travel("Raiders (7)");
-            TestUtil.Click("Units");
+            TestUtil.Click("button_units");
             Assert.True(TestUtil.Drawn("Thug (5)"));
             TestUtil.Click("Back");
             Assert.True(Open(5));
