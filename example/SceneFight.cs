@@ -23,10 +23,7 @@ namespace Example
             Build.Add<sc_weather>(Build.Obj("Weather"));
             Build.Add<sc_mp_object>(Build.Obj("minimap")).transform.position = new Vector3(0, 100, 0);
 
-            windows hub = Build.Add<windows>(Build.Obj("windows"));
-            hub.window = new Transform[27];
-            for (int i = 0; i < hub.window.Length; i++) hub.window[i] = Build.Obj("window" + i, hub.transform).transform;
-            Build.Add<gui_label>(hub.window[0].gameObject).text = "New level!";
+            windows hub = Hub(27);
             win_fight_result result = Build.Add<win_fight_result>(hub.window[26].gameObject);
 
             sc_fight fight = Build.Add<sc_fight>(Build.Obj("Fight"));
@@ -70,6 +67,24 @@ namespace Example
             Build.Wire(hub);
             Build.Wire(result);
             Build.Wire(fight);
+            // The HUD sits in the scene input, which the battle shows once the soldiers come.
+            Hud(player, input.transform);
+            foreach (Transform w in hub.window) w.gameObject.SetActive(false);
+        }
+
+        /// <summary>The window hub of a battle or town scene with count empty windows; window 0 is the level notice.</summary>
+        internal static windows Hub(int count)
+        {
+            windows hub = Build.Add<windows>(Build.Obj("windows"));
+            hub.window = new Transform[count];
+            for (int i = 0; i < count; i++) hub.window[i] = Build.Obj("window" + i, hub.transform).transform;
+            Build.Add<gui_label>(hub.window[0].gameObject).text = "New level!";
+            return hub;
+        }
+
+        /// <summary>The captions of sc_player's wired HUD, its hidden popups, and the HUD moved under the scene input.</summary>
+        internal static void Hud(sc_player player, Transform input)
+        {
             string[,] captions = { { "but_fire1", "Attack" }, { "but_fire2", "Attack 2" }, { "but_defence1", "Block" },
                 { "but_defence2", "Block 2" }, { "but_zoom", "Zoom" }, { "but_nextweapon", "Next weapon" }, { "but_squad", "Squad" },
                 { "but_cam", "Camera" }, { "but_run", "Run" }, { "but_aim", "Auto aim" }, { "but_restart", "Restart" } };
@@ -79,9 +94,8 @@ namespace Example
             money.enabled = false;
             Build.Get<gui_label>(player, "lab_cross_hit").text = "+";
             Build.Get<gui_label>(player, "lab_cross_hit").enabled = false;
-            // The HUD sits in the scene input, which the battle shows once the soldiers come.
-            while (go.transform.childCount > 0) go.transform.GetChild(0).parent = input.transform;
-            foreach (Transform w in hub.window) w.gameObject.SetActive(false);
+            Transform go = player.transform;
+            while (go.childCount > 0) go.GetChild(0).parent = input;
         }
 
         /// <summary>The simple controller: the player (a knight) and one enemy recruit 6 m ahead.</summary>
@@ -97,14 +111,14 @@ namespace Example
             Build.Set(control, "camera_transform", cam);
         }
 
-        static void Ground()
+        internal static void Ground()
         {
             BoxCollider box = Build.Add<BoxCollider>(Build.Obj("ground"));
             box.size = new Vector3(1000, 1, 1000);
             box.center = new Vector3(0, -0.5f, 0);
         }
 
-        static Transform Camera()
+        internal static Transform Camera()
         {
             GameObject go = Build.Obj("camera");
             go.tag = "MainCamera";
@@ -113,10 +127,11 @@ namespace Example
             return go.transform;
         }
 
-        static sc_game Game(Transform cam, bool money_kill)
+        /// <summary>"Game" with the unit prefab of the given bot (Units.Prefab), hair colours and placeholder sounds.</summary>
+        internal static sc_game Game(Transform cam, bool money_kill, string bot = "new")
         {
             sc_game game = Build.Add<sc_game>(Build.Obj("Game"));
-            Build.Set(game, "man", Units.Prefab("new"));
+            Build.Set(game, "man", Units.Prefab(bot));
             game.team_units = new[] { new ClassTeamUnits(), new ClassTeamUnits(), new ClassTeamUnits() };
             game.color_hair = new[] { Color.black, Color.gray, Color.white, Color.yellow, Color.red,
                 new Color(0.5f, 0.3f, 0.1f), new Color(0.8f, 0.6f, 0.3f), new Color(0.3f, 0.2f, 0.1f) };

@@ -170,35 +170,13 @@ namespace Example
         static Town Base(string bot, int window_count)
         {
             Town t = new Town();
-            BoxCollider ground = Build.Add<BoxCollider>(Build.Obj("ground"));
-            ground.size = new Vector3(1000, 1, 1000);
-            ground.center = new Vector3(0, -0.5f, 0);
-            GameObject cam = Build.Obj("camera");
-            cam.tag = "MainCamera";
-            Build.Add<UnityEngine.Camera>(cam);
-            Build.Add<sc_camera2>(cam);
-            t.cam = cam.transform;
+            SceneFight.Ground();
+            t.cam = SceneFight.Camera();
             Build.Add<sc_weather>(Build.Obj("Weather"));
             t.input = Build.Obj("input").transform;
-
-            t.game = Build.Add<sc_game>(Build.Obj("Game"));
-            Build.Set(t.game, "man", Units.Prefab(bot));
-            t.game.team_units = new[] { new ClassTeamUnits(), new ClassTeamUnits(), new ClassTeamUnits() };
-            t.game.color_hair = new[] { Color.black, Color.gray, Color.white, Color.yellow, Color.red,
-                new Color(0.5f, 0.3f, 0.1f), new Color(0.8f, 0.6f, 0.3f), new Color(0.3f, 0.2f, 0.1f) };
-            t.game._camera = t.cam;
+            t.game = SceneFight.Game(t.cam, false, bot);
             t.game.input = t.input;
-            t.game.layer_mask_kick = 1;
-            t.game.sound_weapon = new AudioClip("weapon");
-            foreach (string s in new[] { "man_attack", "woman_attack", "man_damage", "woman_damage", "man_death", "woman_death", "release_bow", "shot_bow" })
-                Build.Set(t.game, "sound_" + s, new[] { new AudioClip(s) });
-            t.game.sound_damage = new[] { Sound("flesh"), Sound("metal") };
-            t.game.sound_shield_damage = new[] { Sound("wood"), Sound("iron") };
-
-            t.hub = Build.Add<windows>(Build.Obj("windows"));
-            t.hub.window = new Transform[window_count];
-            for (int i = 0; i < window_count; i++) t.hub.window[i] = Build.Obj("window" + i, t.hub.transform).transform;
-            Build.Add<gui_label>(t.hub.window[0].gameObject).text = "New level!";
+            t.hub = SceneFight.Hub(window_count);
             Build.Wire(t.hub);
 
             // sc_player reads the battle's settings (castle, tactic team, first formation); the town holds a
@@ -216,18 +194,9 @@ namespace Example
             t.player.cameras = new[] { 2, 0 };
             Build.Set(t.player, "script_fight", fight);
             Build.Wire(t.player);
-            string[,] captions = { { "but_fire1", "Attack" }, { "but_fire2", "Attack 2" }, { "but_defence1", "Block" },
-                { "but_defence2", "Block 2" }, { "but_zoom", "Zoom" }, { "but_nextweapon", "Next weapon" }, { "but_squad", "Squad" },
-                { "but_cam", "Camera" }, { "but_run", "Run" }, { "but_aim", "Auto aim" }, { "but_restart", "Restart" } };
-            for (int i = 0; i < captions.GetLength(0); i++) Build.Set(Build.Get<Component>(t.player, captions[i, 0]), "text", captions[i, 1]);
-            gui_label money = Build.Get<gui_label>(t.player, "lab_money_add");
-            Build.Add<AudioSource>(money.gameObject);
-            money.enabled = false;
-            Build.Get<gui_label>(t.player, "lab_cross_hit").text = "+";
-            Build.Get<gui_label>(t.player, "lab_cross_hit").enabled = false;
             // No armies in town: the battle's "0 VS 0" counter is left out.
             Object.Destroy(Build.Get<gui_label>(t.player, "lab_solders").gameObject);
-            while (go.transform.childCount > 0) go.transform.GetChild(0).parent = t.input;
+            SceneFight.Hud(t.player, t.input);
             for (int i = 0; i < window_count; i++) t.hub.window[i].gameObject.SetActive(false);
             return t;
         }
@@ -313,13 +282,6 @@ namespace Example
             marker.point = new ClassPathPoint { man = man };
             marker.script_game = game;
             marker.script_path = path;
-        }
-
-        static ClassSound Sound(string name)
-        {
-            ClassSound s = new ClassSound();
-            s.sound.Add(new AudioClip(name));
-            return s;
         }
     }
 }
