@@ -23,6 +23,9 @@ namespace Example
             return d.FullName;
         }
 
+        /// <summary>A file of data/ read into T.</summary>
+        public static T Load<T>(string file) => JsonSerializer.Deserialize<T>(File.ReadAllText(Path.Combine(Root, "data", file)), Opt);
+
         /// <summary>Creates "Info" and "Language" unless the scene already has them.</summary>
         public static void Persistent()
         {

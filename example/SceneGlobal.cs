@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Text.Json;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -39,8 +37,7 @@ namespace Example
             sc_global_player script_player = Build.Add<sc_global_player>(game);
             Build.Add<AdMobShow>(game);
 
-            List<ClassGlobalMapUnit> map = JsonSerializer.Deserialize<List<ClassGlobalMapUnit>>(
-                File.ReadAllText(Path.Combine(Data.Root, "data", "map.json")), new JsonSerializerOptions { IncludeFields = true });
+            List<ClassGlobalMapUnit> map = Data.Load<List<ClassGlobalMapUnit>>("map.json");
             script_game.unit = new Transform[map.Count];
             for (int i = 0; i < map.Count; i++)
             {
