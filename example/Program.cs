@@ -19,6 +19,8 @@ namespace Example
                 Console.WriteLine("unknown scene: " + scene + "; scenes: " + string.Join(" ", Scenes.Names));
                 return 1;
             }
+            // PlayerPrefs keep the saved game in the working directory, as the engine keeps them past the program.
+            PlayerPrefs.file = "playerprefs.txt";
             Scenes.Register();
             Application.LoadLevel(scene);
             Frames(3);

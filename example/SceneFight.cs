@@ -34,11 +34,11 @@ namespace Example
             horn.clip = new AudioClip("horn");
             Build.Set(fight, "audio_horn", horn);
             Build.Set(fight, "input_ob", input.transform);
-            // From the map the defenders of a castle come from spawn 1, so there it is the castle side.
-            Transform east = Point("spawn_east", 30, -90), west = Point("spawn_west", -30, 90);
-            Build.Set(fight, "spawn_unit", castle ? new[] { west, east } : new[] { east, west });
+            // The defenders of a castle come from spawn 0 in the test battle and from the combination's
+            // second entry from the map: with {1, 0} both are spawn 0, the castle side (east).
+            Build.Set(fight, "spawn_unit", new[] { Point("spawn_east", 30, -90), Point("spawn_west", -30, 90) });
             Build.Set(fight, "spawn_near_fight", new[] { Point("near_0", -8, 90), Point("near_1", 8, -90) });
-            Build.Set(fight, "spawn_combination", new[] { new ClassInt { value = new[] { 0, 1 } } });
+            Build.Set(fight, "spawn_combination", new[] { new ClassInt { value = castle ? new[] { 1, 0 } : new[] { 0, 1 } } });
             if (castle)
             {
                 // Defenders face west (-90) from the walls, attackers stand 8 m before them.

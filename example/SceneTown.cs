@@ -30,6 +30,7 @@ namespace Example
                 Area("hit_work", new Vector3(10, 0, 0), new Vector3(10, 3, 6)) });
             Build.Set(home, "button", Build.Widgets<gui_button2>(t.input, "button", 2));
             Build.Wire(home);
+            Windows(t, 9, 16);
             Art("bed", new Vector3(0, 0, 16));
         }
 
@@ -43,6 +44,7 @@ namespace Example
             Build.Set(armor, "hit_area", Area("hit_area", new Vector3(0, 0, 10), new Vector3(6, 3, 10)));
             Build.Set(armor, "button", Build.Add<gui_button2>(Build.Obj("button", t.input)));
             Build.Wire(armor);
+            Windows(t, 18);
             Art("anvil", new Vector3(3, 0, 17));
         }
 
@@ -82,6 +84,7 @@ namespace Example
             Build.Set(goods, "hit_area", Area("hit_area", new Vector3(0, 0, 10), new Vector3(6, 3, 10)));
             Build.Set(goods, "button", Build.Add<gui_button2>(Build.Obj("button", t.input)));
             Build.Wire(goods);
+            Windows(t, 20);
             Art("counter", new Vector3(0, 0, 15.5f));
         }
 
@@ -199,6 +202,17 @@ namespace Example
             SceneFight.Hud(t.player, t.input);
             for (int i = 0; i < window_count; i++) t.hub.window[i].gameObject.SetActive(false);
             return t;
+        }
+
+        /// <summary>The windows whose content the code does not name: a Back that closes them (win_town).</summary>
+        static void Windows(Town t, params int[] index)
+        {
+            foreach (int i in index)
+            {
+                win_town w = Build.Add<win_town>(t.hub.window[i].gameObject);
+                Build.Set(w, "window", i);
+                Build.Wire(w);
+            }
         }
 
         /// <summary>The forests' inspector references (their hit_area, button and spawn_point are not used by their code).</summary>

@@ -51,12 +51,13 @@ public class gwn_booty : MonoBehaviour {
         if (but_take_all.down_pressed)
         {
             // Stops at the first item that would go over max_inventory and shows help text 2.
-            // Items taken this way stay in booty.objects.
-            for (int a = 0; a < script_game.script_fight.booty.objects.Count; a++)
+            // Items taken leave booty.objects.
+            while (script_game.script_fight.booty.objects.Count > 0)
             {
                 if (script_info.inventory.Count < script_info.max_inventory)
                 {
-                    script_info.AddInventory(script_game.script_fight.booty.objects[a]);
+                    script_info.AddInventory(script_game.script_fight.booty.objects[0]);
+                    script_game.script_fight.booty.objects.RemoveAt(0);
                 }
                 else
                 {

@@ -69,6 +69,10 @@ public class gwn_shop : MonoBehaviour
                 // Returns early on too little money, so the labels are not updated in this frame.
                 return;
             }
+            else if (script_info.inventory.Count >= script_info.max_inventory)
+            {
+                script_windows.Help(2);
+            }
             else
             {
                 script_info.AddInventory(script_windows.object_index);
@@ -134,10 +138,6 @@ public class gwn_shop : MonoBehaviour
         label[2].text = script_info.objects[script_windows.object_index].price.ToString();
 
         label[3].text = script_info.money.ToString();
-
-        // Overwrites the name set above with the raw object index, so label 0 ends up showing the
-        // number.
-        label[0].text = script_windows.object_index.ToString();
 
         if (button_back.down_pressed)
         {

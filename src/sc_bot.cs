@@ -207,7 +207,7 @@ public class sc_bot : MonoBehaviour {
 					// The unit stands still only when within reach + 0.8 and its chosen direction
 					// is forward.
 					if(distance>script_man.weapon_current.info.info[1]+0.8f || direction!=Vector3.forward){
-						script_man.Run(direction_temp,rotation.y,false);
+						script_man.Run(direction_temp,rotation.y,true);
 					}
 				}else if(script_man.weapon_current.type==1){
 					float y_dif=enemy.position.y-transform.position.y;
@@ -251,7 +251,7 @@ public class sc_bot : MonoBehaviour {
 					}
 				}else{
 					if(doing!=0){
-						script_man.Run(Vector3.forward,rotation.y,false);
+						script_man.Run(Vector3.forward,rotation.y,true);
 
 					}
 				}

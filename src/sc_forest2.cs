@@ -55,11 +55,12 @@ public class sc_forest2 : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reschedules itself first, so the 5–10 s loop continues even when this call returns early. A
-    /// _type of 0, one draw in three, spawns nothing.
+    /// Reschedules itself and the cleanup first, so the 5–10 s loop continues even when this call
+    /// returns early. A _type of 0, one draw in three, spawns nothing.
     /// </summary>
     void CreateAnimal () {
         Invoke("CreateAnimal", Random.Range(5f, 10f));
+        Invoke("DestroyAnimals", 1);
         int _type = Random.Range(0, 3);
         if (_type == 0 || animals.Count > max_animals) {
             return;
@@ -82,8 +83,6 @@ public class sc_forest2 : MonoBehaviour {
             _animal.GetComponent<sc_animal>().script_forest = this;
             _animal.GetComponent<sc_animal>().script_game = script_game;
         }
-        // Cleanup runs one second after every attempt that did not return early.
-        Invoke("DestroyAnimals", 1);
     }
 
     /// <summary>

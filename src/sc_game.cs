@@ -47,7 +47,7 @@ public class sc_game : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// With no unit given, the clan's unit type is spawned. body_random is the first body of armor
+	/// With no unit given, the clan's unit type is spawned. body_random is a random body of armor
 	/// slot 1, set before the fighter's Start dresses it. The player loses its bot components.
 	/// </summary>
 	public Transform CreateUnit(ClassGlobalUnit _unit, int _clan, int _type, Vector3 _position, Vector3 _euler, bool _player, int _team){
@@ -59,7 +59,7 @@ public class sc_game : MonoBehaviour {
 		script_man.unit = _unit;
 		script_man.team = _team;
 		script_man.player = _player;
-		script_man.body_random = _unit.armor[1].value[0];
+		script_man.body_random = _unit.armor[1].value[Random.Range(0, _unit.armor[1].value.Length)];
 		if(_player){
 			if(_ob.GetComponent<sc_bot_new>()){
 				Destroy(_ob.GetComponent<sc_bot_new>());

@@ -370,12 +370,17 @@ public class sc_global_game : MonoBehaviour {
 
     /// <summary>
     /// Takes empty stacks off the armies of both sides and armies without soldiers off the lists;
-    /// a beaten army other than the player's leaves the map. _fight, and with _end every marker of
-    /// the armies in the fight, is ended.
+    /// a beaten army other than the player's leaves the map. A fallen lord keeps his stack and
+    /// stands again when the fight is over, as the player in a battle (sc_fight.DeathUnit) is never
+    /// lost. _fight, and with _end every marker of the armies in the fight, is ended.
     /// </summary>
     public void EndFight (List<sc_global_unit> _unit_0, List<sc_global_unit> _unit_1, List<sc_global_unit> _unit_all_0, List<sc_global_unit> _unit_all_1, Transform _fight, bool _end) {
         Clear(_unit_0);
         Clear(_unit_1);
+        if (_end || _unit_0.Count == 0 || _unit_1.Count == 0) {
+            Lords(_unit_all_0);
+            Lords(_unit_all_1);
+        }
         if (_fight) {
             _fight.GetComponent<sc_global_fight>().End();
         }
@@ -389,17 +394,29 @@ public class sc_global_game : MonoBehaviour {
         for (int i = _units.Count - 1; i >= 0; i--) {
             ClassGlobalMapUnit gu = _units[i].global_unit;
             for (int j = gu.unit.Count - 1; j >= 0; j--) {
-                if (gu.unit[j].count <= 0) {
+                if (gu.unit[j].count <= 0 && !gu.unit[j].lord) {
                     gu.unit.RemoveAt(j);
                 }
             }
             gu.ColculateSolders();
-            if (gu.unit.Count == 0) {
+            if (gu.unit_count == 0) {
                 if (gu.type == 0 && gu.index != 0) {
                     Destroy(_units[i].gameObject);
                 }
                 _units.RemoveAt(i);
             }
+        }
+    }
+
+    void Lords (List<sc_global_unit> _units) {
+        for (int i = 0; i < _units.Count; i++) {
+            List<ClassGlobalTypeUnit> stacks = _units[i].global_unit.unit;
+            for (int j = 0; j < stacks.Count; j++) {
+                if (stacks[j].lord && stacks[j].count <= 0) {
+                    stacks[j].count = 1;
+                }
+            }
+            _units[i].global_unit.ColculateSolders();
         }
     }
 

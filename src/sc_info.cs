@@ -74,12 +74,26 @@ public class sc_info : MonoBehaviour
 		PlayerPrefs.SetInt("experience_max", experience_max);
 		PlayerPrefs.SetInt("player_home", player_home);
 		PlayerPrefs.SetInt("add_level", add_level ? 1 : 0);
+		
+		for (int i = 0; i < clan.Length; i++)
+		{
+			text = "";
+			
+			for (int ii = 0; ii < clan[i].respect.Length; ii++)
+			{
+				text += clan[i].respect[ii] + ",";
+			}
+			
+			PlayerPrefs.SetString("respect" + i, text);
+		}
+		
 		SaveUnits(global_unit);
 		PlayerPrefs.SetInt("save", 1);
 	}
 
 	/// <summary>
-	/// Each army's stacks go under "unit" + its index as "clan,type,count,experience,experience_max;".
+	/// Each army's stacks go under "unit" + its index as "clan,type,count,experience,experience_max;",
+	/// its clan, king, recruit mode and place under "unit_map" + its index as "clan,king,recruit,x,y,z".
 	/// </summary>
 	public void SaveUnits (List<ClassGlobalMapUnit> _units) 
 	{
@@ -94,12 +108,13 @@ public class sc_info : MonoBehaviour
 			}
 			
 			PlayerPrefs.SetString("unit" + _units[i].index, text);
+			PlayerPrefs.SetString("unit_map" + _units[i].index, _units[i].clan + "," + _units[i].king + "," + _units[i].recruit + "," + _units[i].position.x + "," + _units[i].position.y + "," + _units[i].position.z);
 		}
 	}
 
 	/// <summary>
-	/// Reads back what Save wrote, when a save exists ("save" is 1), into these fields and the
-	/// stacks of the armies in global_unit.
+	/// Reads back what Save wrote, when a save exists ("save" is 1), into these fields, the clans'
+	/// respect, the names typed for a new game, and the armies and towns in global_unit.
 	/// </summary>
 	public void Load () 
 	{
@@ -124,10 +139,28 @@ public class sc_info : MonoBehaviour
 			}
 		}
 		
+		for (int i = 0; i < clan.Length; i++)
+		{
+			string[] respect = PlayerPrefs.GetString("respect" + i).Split(',');
+			
+			for (int ii = 0; ii < clan[i].respect.Length; ii++)
+			{
+				clan[i].respect[ii] = int.Parse(respect[ii]);
+			}
+		}
+		
+		global_unit[0].name = PlayerPrefs.GetString("player_name");
+		clan[0].name = PlayerPrefs.GetString("clan_name");
+		
 		for (int i = 0; i < global_unit.Count; i++)
 		{
 			if (PlayerPrefs.HasKey("unit" + global_unit[i].index))
 			{
+				string[] map = PlayerPrefs.GetString("unit_map" + global_unit[i].index).Split(',');
+				global_unit[i].clan = int.Parse(map[0]);
+				global_unit[i].king = int.Parse(map[1]);
+				global_unit[i].recruit = int.Parse(map[2]);
+				global_unit[i].position = new Vector3(float.Parse(map[3]), float.Parse(map[4]), float.Parse(map[5]));
 				global_unit[i].unit.Clear();
 				string[] stacks = PlayerPrefs.GetString("unit" + global_unit[i].index).Split(';');
 				

@@ -72,6 +72,9 @@ public class sc_player : MonoBehaviour {
 		
 		script_game = GetComponent<sc_game>();
 		
+		// The scene's money is the player's money in the game's data.
+		money = script_info.money;
+		
 		// A stored "aim" of 0, or no stored value, starts with auto-aim off; any other value turns
 		// it on.
 		if(PlayerPrefs.GetInt("aim") == 0){
@@ -133,6 +136,16 @@ public class sc_player : MonoBehaviour {
 		// enabled.
 		if(script_man && script_man.enabled){
 			timer_health += Time.deltaTime;
+			
+			// The medicament pool heals one point each 0.1 s, never above the maximum.
+			if(medicament > 0 && script_man.health < script_man.health_max){
+				timer_medicament += Time.deltaTime;
+				if(timer_medicament > 0.1f){
+					timer_medicament = 0;
+					medicament--;
+					script_man.health++;
+				}
+			}
 		
 				if(money_add){
 					timer_money += Time.deltaTime;
@@ -159,6 +172,8 @@ public class sc_player : MonoBehaviour {
 						bar_level.text = script_man.level + "-" + language.window_level.language[language.language].text[0];
 						bar_level.count_0 = script_info.experience_max;
 						bar_level.count_1 = script_info.experience;
+						
+						lab_money.text = money.ToString();
 						
 						//HP
 						health.count_0 = script_man.health_max;
@@ -558,6 +573,7 @@ public class sc_player : MonoBehaviour {
 	public void AddMoney(int _money, bool draw){
 		if(_money != 0){
 			money += _money;
+			script_info.AddMoney(_money);
 			
 			if(draw){
 				string symbol = "+";
@@ -590,7 +606,7 @@ public class sc_player : MonoBehaviour {
 	
 	/// <summary>
 	/// _procent is a percentage of maximum health, e.g. 25 of 200 gives 50. Applied at once it is
-	/// capped at the maximum; otherwise it is added to the medicament pool.
+	/// capped at the maximum; otherwise it is added to the medicament pool, which Update spends.
 	/// </summary>
 	public void AddMedicament(float _procent, bool _instantly){
 		int add = (int)(script_man.health_max / 100.0f * _procent);

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): Time, Debug, Screen, PlayerPrefs, Application, rendering, audio, Animator, Camera, NavMeshAgent.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -43,19 +45,45 @@ namespace UnityEngine
         public static int height { get; set; } = 720;
     }
 
-    /// <summary>Kept in memory for the process (cleared by Host.Reset).</summary>
+    /// <summary>Kept in memory (cleared by Host.Reset); with a file named by the host, read from it at the first
+    /// use and written to it at each change, so the keys outlive the program as in the engine.</summary>
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> keys = new Dictionary<string, object>();
-        public static int GetInt(string key, int defaultValue = 0) => keys.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => keys.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => keys.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static void SetInt(string key, int value) => keys[key] = value;
-        public static void SetFloat(string key, float value) => keys[key] = value;
-        public static void SetString(string key, string value) => keys[key] = value ?? "";
-        public static bool HasKey(string key) => keys.ContainsKey(key);
-        public static void DeleteKey(string key) => keys.Remove(key);
-        public static void DeleteAll() => keys.Clear();
+        public static string file;
+        static Dictionary<string, object> keys;
+        static Dictionary<string, object> Keys => keys ??= Read();
+        public static int GetInt(string key, int defaultValue = 0) => Keys.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0) => Keys.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => Keys.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static void SetFloat(string key, float value) => Set(key, value);
+        public static void SetString(string key, string value) => Set(key, value ?? "");
+        public static bool HasKey(string key) => Keys.ContainsKey(key);
+        public static void DeleteKey(string key) { Keys.Remove(key); Write(); }
+        public static void DeleteAll() { Keys.Clear(); Write(); }
+        static void Set(string key, object value) { Keys[key] = value; Write(); }
+
+        /// <summary>The file's lines are "kind key value", tab-separated: kind i int, f float, s string.</summary>
+        static Dictionary<string, object> Read()
+        {
+            Dictionary<string, object> d = new Dictionary<string, object>();
+            if (file == null || !File.Exists(file)) return d;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                string[] p = line.Split('\t', 3);
+                d[p[1]] = p[0] == "i" ? (object)int.Parse(p[2], CultureInfo.InvariantCulture) : p[0] == "f" ? (object)float.Parse(p[2], CultureInfo.InvariantCulture) : p[2];
+            }
+            return d;
+        }
+
+        static void Write()
+        {
+            if (file == null) return;
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, object> k in keys)
+                lines.Add((k.Value is int ? "i" : k.Value is float ? "f" : "s") + "\t" + k.Key + "\t" + Convert.ToString(k.Value, CultureInfo.InvariantCulture));
+            File.WriteAllLines(file, lines);
+        }
     }
 
     public static class Application
