@@ -464,7 +464,8 @@ public class sc_global_game : MonoBehaviour {
 
     void Capture (sc_global_unit _town, int _clan) {
         _town.NewClan(_clan);
-        // A taken town raises one town guard (clan 4), so its garrison is never empty.
+        // A taken town raises one town guard (clan 4), so its garrison is never empty: the garrison
+        // window reads the town's selected stack every frame (gwn_units_town.cs:56).
         sc_global_unit.AddSolders(_town.global_unit, 4, 0, 1);
     }
 }
