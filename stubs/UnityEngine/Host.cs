@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -14,7 +13,6 @@ namespace UnityEngine
         {
             public string kind, text, owner;
             public bool value;
-            public override string ToString() => kind + " '" + text + "' by " + owner + (kind == "toggle" ? " = " + value : "");
         }
 
         internal class Pending { public MonoBehaviour b; public string m; public double due; }
@@ -44,8 +42,6 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by messages and Debug.LogError texts (Unity logs them and goes on).</summary>
         public static List<string> errors = new List<string>();
         public static List<string> log = new List<string>();
-        /// <summary>When true, an exception in a message is rethrown out of Host.Frame instead of being logged.</summary>
-        public static bool rethrow;
         public static bool echo = true;
         public static bool in_frame { get; private set; }
 
@@ -205,7 +201,6 @@ namespace UnityEngine
 
         internal static void Error(Exception e, Object where, string what)
         {
-            if (rethrow) ExceptionDispatchInfo.Capture(e).Throw();
             string text = e.GetType().Name + ": " + e.Message + " in " + (where != null ? where.GetType().Name + "." : "") + what + " (" + (where != null ? where.name : "") + ")";
             if (errors.Count < 1000) errors.Add(text + "\n" + e.StackTrace);
             string at = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0];

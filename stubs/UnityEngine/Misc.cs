@@ -234,7 +234,7 @@ namespace UnityEngine
             return true;
         }
         public void ResetPath() { has_path = false; p.ClearCorners(); }
-        public NavMeshPath path { get => p; set { p = value; has_path = value.corners.Length > 0; if (has_path) dest = value.corners[value.corners.Length - 1]; } }
+        public NavMeshPath path => p;
         public bool hasPath => has_path;
         public bool pathPending => false;
         public Vector3 pathEndPosition => has_path ? dest : Pos;

@@ -28,7 +28,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, false, Vector3.zero, Quaternion.identity);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, true, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static void Destroy(Object obj) => Host.Destroy(obj, 0);
         public static void Destroy(Object obj, float t) => Host.Destroy(obj, t);
         public static void DontDestroyOnLoad(Object target)
@@ -154,19 +153,6 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            if (name.Contains('/'))
-            {
-                string path = name.TrimStart('/');
-                int i = path.IndexOf('/');
-                string first = i < 0 ? path : path.Substring(0, i);
-                foreach (GameObject g in Host.objects)
-                    if (g._name == first && ReferenceEquals(g._t._parent, null) && g.Check(true, true))
-                    {
-                        Transform t = i < 0 ? g._t : g._t.Find(path.Substring(i + 1));
-                        if (t != null && t._go.Check(true, true)) return t._go;
-                    }
-                return null;
-            }
             foreach (GameObject g in Host.objects) if (g._name == name && g.Check(true, true)) return g;
             return null;
         }

@@ -20,8 +20,6 @@ namespace UnityEngine
         public Transform transform { get { if (c == null) return null; Rigidbody r = c.attachedRigidbody; return r != null ? r.transform : c.transform; } }
     }
 
-    public enum ForceMode { Force }
-
     public class Rigidbody : Component
     {
         public float mass = 1, angularDrag = 0.05f;
@@ -31,7 +29,7 @@ namespace UnityEngine
         /// <summary>Measured from the movement of the transform over the last frame, unless set this frame.</summary>
         public Vector3 velocity { get => v; set { v = value; set = true; } }
         // No simulation: forces do not move the body.
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
+        public void AddForce(Vector3 force) { }
         internal void Measure()
         {
             Vector3 p = transform.position;
@@ -84,15 +82,13 @@ namespace UnityEngine
     {
         public Vector3 center;
         public float radius = 0.5f, height = 2;
-        /// <summary>0 = X, 1 = Y, 2 = Z axis.</summary>
-        public int direction = 1;
         void World(out Vector3 a, out Vector3 b, out float r)
         {
             Transform t = transform;
             Vector3 s = Abs(t.lossyScale), c = t.TransformPoint(center);
-            Vector3 axis = t.rotation * (direction == 0 ? Vector3.right : direction == 2 ? Vector3.forward : Vector3.up);
-            r = radius * Math.Max(s[(direction + 1) % 3], s[(direction + 2) % 3]);
-            float half = Math.Max(0, height * s[direction] / 2 - r);
+            Vector3 axis = t.rotation * Vector3.up;
+            r = radius * Math.Max(s.z, s.x);
+            float half = Math.Max(0, height * s.y / 2 - r);
             a = c - axis * half;
             b = c + axis * half;
         }
