@@ -7,7 +7,6 @@ using System.Collections.Generic;
 /// </summary>
 public class windows : MonoBehaviour {
 	public Transform[] window;
-	public int window_num;
 	public List<ClassGlobalMapUnit> global_unit_0 = new List<ClassGlobalMapUnit>();
 	public List<ClassGlobalMapUnit> global_unit_1 = new List<ClassGlobalMapUnit>();
 	[SerializeField] private sc_game script_game;
@@ -18,7 +17,6 @@ public class windows : MonoBehaviour {
 	/// turns it back on. _input says whether the scene input is hidden while the window is open.
 	/// </summary>
 	public void ActivateWindow(bool _active, int _num, int _time, bool _camera, bool _input){
-		window_num = _num;
 		script_game.pause = _active;
 		if(_active){
 			Time.timeScale = _time;
