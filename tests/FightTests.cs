@@ -77,7 +77,7 @@ namespace Tests
             Assert.False(fi.booty.active);
             Assert.Equal("1,0,6,0,100;", PlayerPrefs.GetString("unit8"));
             TestUtil.Frames(3);
-            Assert.Equal("Global", Application.loadedLevelName);
+            Assert.Equal("Global", Scenes.Names[Application.loadedLevel]);
         }
 
         [Fact]

@@ -223,7 +223,7 @@ namespace Tests
             TestUtil.Click("Close combat");
             TestUtil.Click("Fight");
             TestUtil.Frames(3);
-            Assert.Equal("Castle", Application.loadedLevelName);
+            Assert.Equal("Castle", Scenes.Names[Application.loadedLevel]);
             sc_fight_info fi = GameObject.Find("FightInfo").GetComponent<sc_fight_info>();
             Assert.Equal(0, fi.FU_0[0].index);
             Assert.Equal("Bandit Camp", fi.FU_1[0].name);

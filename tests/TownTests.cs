@@ -139,19 +139,17 @@ namespace Tests
             Assert.Equal(1, player.script_man.weapon_current.type);
             Transform cam = player._camera;
             // Shift holds the over-the-shoulder view, so the aim passes beside the player's own body.
-            Input.Hold(KeyCode.LeftShift, true);
-            Input.Hold(KeyCode.Mouse0, true);
             for (int i = 0; i < 1500 && game.animals.Contains(animal); i++)
             {
                 // Turn the view onto the animal, walk up to 8 m of it and shoot at its middle.
                 Vector3 to = animal.position + new Vector3(0, 0.5f, 0) - cam.position;
-                player.script_camera.rotate_y = Mathf.Atan2(-to.y, new Vector2(to.x, to.z).magnitude) * Mathf.Rad2Deg;
+                player.script_camera.rotate_y = 90 - Vector3.Angle(to, Vector3.down);
                 cam.eulerAngles = new Vector3(player.script_camera.rotate_y, Quaternion.LookRotation(to).eulerAngles.y, 0);
                 Input.SetAxis("Vertical", Vector3.Distance(player.player.position, animal.position) > 8 ? 1 : 0);
+                Input.Press(KeyCode.LeftShift);
+                Input.Press(KeyCode.Mouse0);
                 Host.Frame();
             }
-            Input.Hold(KeyCode.Mouse0, false);
-            Input.Hold(KeyCode.LeftShift, false);
             Input.SetAxis("Vertical", 0);
             Assert.DoesNotContain(animal, game.animals);
             Assert.Contains(300, info.inventory);

@@ -13,15 +13,14 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> press_q = new HashSet<KeyCode>(), hold_q = new HashSet<KeyCode>(), release_q = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), press_q = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static Touch[] touch_list = new Touch[0];
 
         public static Vector3 mousePosition { get; set; }
         public static Touch[] touches => (Touch[])touch_list.Clone();
 
-        public static bool GetKey(KeyCode key) => held.Contains(key) || down.Contains(key);
+        public static bool GetKey(KeyCode key) => down.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0;
@@ -30,24 +29,19 @@ namespace UnityEngine
         public static void SetAxis(string axisName, float value) => axes[axisName] = value;
         /// <summary>Host: next frame GetKeyDown and GetKey are true, the frame after GetKeyUp is.</summary>
         public static void Press(KeyCode key) => press_q.Add(key);
-        /// <summary>Host: a held key (GetKeyDown on the first frame, GetKeyUp on the frame after release).</summary>
-        public static void Hold(KeyCode key, bool on) { if (on) { hold_q.Add(key); release_q.Remove(key); } else { release_q.Add(key); hold_q.Remove(key); } }
 
         internal static void BeginFrame()
         {
-            down.Clear();
             up.Clear();
-            foreach (KeyCode k in pressed) if (!held.Contains(k)) up.Add(k);
-            pressed.Clear();
-            foreach (KeyCode k in press_q) { down.Add(k); pressed.Add(k); }
-            foreach (KeyCode k in hold_q) if (held.Add(k)) down.Add(k);
-            foreach (KeyCode k in release_q) if (held.Remove(k)) up.Add(k);
-            press_q.Clear(); hold_q.Clear(); release_q.Clear();
+            up.UnionWith(down);
+            down.Clear();
+            down.UnionWith(press_q);
+            press_q.Clear();
         }
 
         internal static void Reset()
         {
-            held.Clear(); down.Clear(); up.Clear(); press_q.Clear(); hold_q.Clear(); release_q.Clear(); pressed.Clear(); axes.Clear();
+            down.Clear(); up.Clear(); press_q.Clear(); axes.Clear();
             touch_list = new Touch[0];
             mousePosition = Vector3.zero;
         }

@@ -64,7 +64,6 @@ namespace UnityEngine
         static int pending = -1;
         static bool loading;
         public static int loadedLevel { get; private set; }
-        public static string loadedLevelName { get; private set; } = "";
 
         /// <summary>Host: registers a scene; its index is the order of registration.</summary>
         public static void AddScene(string name, Action build) => scenes.Add((name, build));
@@ -93,13 +92,12 @@ namespace UnityEngine
                     foreach (GameObject g in Host.objects.ToArray())
                         if (ReferenceEquals(g._t._parent, null) && !g._keep && !g._asset) Host.DestroyNow(g, false);
                     loadedLevel = index;
-                    loadedLevelName = scenes[index].name;
                     scenes[index].build?.Invoke();
                 }
                 finally { loading = false; }
             }
         }
-        internal static void Reset() { pending = -1; loading = false; loadedLevel = 0; loadedLevelName = ""; }
+        internal static void Reset() { pending = -1; loading = false; loadedLevel = 0; }
     }
 
     public class Texture : Object { }
