@@ -6,8 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The world map (jobs G1-G19) played through its menu and windows, then the rules of the
-    /// map's classes: a round's losses, war and peace, and where a meeting leads.</summary>
+    /// <summary>The world map (jobs G1-G19) played through its menu and windows.</summary>
     public class MapTests : System.IDisposable
     {
         public void Dispose() => Assert.Empty(Host.errors);
@@ -58,7 +57,9 @@ namespace Tests
             Assert.True(Open(15));
             Assert.Equal(1, Time.timeScale);
             TestUtil.Click("Back");
+            PlayerPrefs.DeleteKey("save");
             TestUtil.Click("Save");
+            Assert.False(GameObject.Find("menu4").GetComponent<gui_button2>().down_pressed);
             TestUtil.Wait(0.2f);
             Assert.True(TestUtil.Drawn("Save"));
             Assert.Equal(1, PlayerPrefs.GetInt("save"));
@@ -93,6 +94,8 @@ namespace Tests
         public void G3_ArmyMarchesAndMeetsItsTarget()
         {
             NewGame();
+            Unit("Player").HitUnit(Unit("Sir Edric").transform);
+            Assert.False(Open(5) || Open(8));
             Vector3 start = Unit("Player").transform.position;
             TestUtil.Click("Map");
             TestUtil.Click("Raiders (7)");
@@ -125,6 +128,11 @@ namespace Tests
             TestUtil.Click("Wait");
             Assert.False(Unit("Player").renderer.enabled);
             Assert.False(Open(8));
+            Unit("Player").HitUnit(Unit("Merovia Gate").transform);
+            TestUtil.Click("Oath");
+            TestUtil.Click("OK");
+            Assert.Equal(0, Info.global_unit[0].clan);
+            Assert.Equal(-1, Info.clan[0].respect[6]); // Sarth, Merovia's ally, goes to war too
         }
 
         [Fact]
@@ -203,14 +211,21 @@ namespace Tests
             NewGame();
             Travel("Raiders (7)");
             TestUtil.Click("Auto fight");
+            ClassAutoFightUnit loss = Object.FindObjectOfType<gwn_auto_fight>().loss_unit;
+            int ours = Info.global_unit[0].unit.Sum(s => s.count);
             TestUtil.Click("Fight");
             Assert.Equal(-1, Info.clan[0].respect[13]);
             Fights(30);
+            Assert.Equal(ours - Info.global_unit[0].unit.Sum(s => s.count), loss.unit_0.Sum(s => s.count));
+            Assert.Equal(7, loss.unit_1.Sum(s => s.count));
+            Assert.All(loss.unit_1, s => Assert.Equal(13, s.clan));
+            Assert.DoesNotContain(Info.global_unit[0].unit, s => s.count <= 0);
             Assert.True(Open(12));
             Assert.Null(Unit("Raiders"));
             Assert.True(TestUtil.Drawn("The enemy army is beaten!"));
             TestUtil.Click("Back");
             Assert.True(Open(14));
+            Assert.Null(Unit("Player").fight);
         }
 
         [Fact]
@@ -218,6 +233,7 @@ namespace Tests
         {
             NewGame();
             Travel("Bandit Camp (9)", 20);
+            Assert.True(Open(5));
             TestUtil.Click("Fight");
             TestUtil.Type("sla_fight_scale", "40");
             TestUtil.Click("Close combat");
@@ -249,6 +265,7 @@ namespace Tests
             Info.max_inventory = Info.inventory.Count;
             TestUtil.Click("Take");
             Assert.True(TestUtil.Drawn("The inventory is full."));
+            Assert.Equal(Info.max_inventory, Info.inventory.Count);
             TestUtil.Click("Back");
             Assert.False(Open(14));
         }
@@ -274,12 +291,15 @@ namespace Tests
         public void G13_G14_ShopSellsForThePriceAndBuysBackAQuarter()
         {
             NewGame();
+            int weapon = Info.clan[0].units[0].armor[4].value[0];
             Travel("Aldor Keep (11)", 3);
             TestUtil.Click("Market");
             TestUtil.Click("Buy");
             TestUtil.Click("Weapons");
             Assert.True(Open(18));
             TestUtil.Click("53");
+            Assert.Equal(53, Object.FindObjectOfType<gwn_shop>().unit.armor[4].value[0]);
+            Assert.Equal(weapon, Info.clan[0].units[0].armor[4].value[0]);
             TestUtil.Click("Buy");
             Assert.Equal(300, Info.money);
             TestUtil.Click("Buy");
@@ -340,6 +360,7 @@ namespace Tests
             TestUtil.Click("OK");
             Assert.True(Open(7));
             Assert.True(TestUtil.Drawn("declares war on") && TestUtil.Drawn("Vessar"));
+            Assert.Equal(-1, Info.clan[0].respect[2]);
             TestUtil.Click("Back");
             Info.clan[2].building.AddRange(new[] { 7, 8, 9, 10, 11 });
             TestUtil.Click("King");
@@ -350,6 +371,16 @@ namespace Tests
             TestUtil.Click("OK");
             Assert.True(TestUtil.Drawn("Not enough money."));
             Assert.Equal(-1, Info.clan[2].respect[0]);
+            Info.money = 10000;
+            TestUtil.Click("King");
+            TestUtil.Click("Make peace");
+            TestUtil.Click("Vessar");
+            TestUtil.Click("Make peace");
+            TestUtil.Click("OK");
+            Assert.Equal(0, Info.money);
+            Assert.Equal(0, Info.clan[0].respect[2]);
+            Assert.Equal(0, Info.clan[2].respect[0]);
+            Assert.Equal(1, Hub.war_index);
         }
 
         [Fact]
@@ -389,74 +420,6 @@ namespace Tests
             TestUtil.Click("Kingdom");
             TestUtil.Click("Lord");
             Assert.True(Open(21));
-        }
-
-        [Fact]
-        public void GlobalFightKillsOneEntryPerDeadSoldierOnBothSides()
-        {
-            NewGame(3);
-            List<sc_global_unit> a = new List<sc_global_unit> { Unit("Player") }, b = new List<sc_global_unit> { Unit("Raiders") };
-            int total = 0;
-            for (int round = 0; round < 4; round++)
-            {
-                int count_0 = a[0].global_unit.unit.Sum(), count_1 = b[0].global_unit.unit.Sum();
-                ClassAutoFightUnit dead = Game.GlobalFight(a, b);
-                Assert.Equal(count_0 - dead.unit_0.Count, a[0].global_unit.unit.Sum());
-                Assert.Equal(count_1 - dead.unit_1.Count, b[0].global_unit.unit.Sum());
-                Assert.All(dead.unit_1, d => Assert.Equal(13, d.clan));
-                total += dead.unit_0.Count + dead.unit_1.Count;
-            }
-            Assert.True(total > 0);
-            Game.EndFight(a, b, new List<sc_global_unit>(a), new List<sc_global_unit>(b), null, true);
-            Assert.All(a.Concat(b), u => Assert.DoesNotContain(u.global_unit.unit, s => s.count <= 0));
-            Assert.Null(Unit("Player").fight);
-        }
-
-        [Fact]
-        public void WarAndPeaceSetRespectBothWaysAndAlliesFollow()
-        {
-            NewGame();
-            Game.DeclareWarSingle(0, 5);
-            Assert.Equal(-1, Info.clan[0].respect[5]);
-            Assert.Equal(-1, Info.clan[5].respect[0]);
-            Assert.Equal(0, Hub.war_index);
-            Game.MakesPeaceSingle(0, 5);
-            Assert.Equal(0, Info.clan[5].respect[0]);
-            Assert.Equal(1, Hub.war_index);
-            Game.AddDeclareWar(1, 0);
-            Assert.Equal(-1, Info.clan[0].respect[1]);
-            Assert.Equal(-1, Info.clan[0].respect[2]);
-            Assert.Equal(1, Hub.clan_0);
-        }
-
-        [Fact]
-        public void MeetingRoutesEnemiesToTheFightAndPeacefulTownsToTheMenu()
-        {
-            NewGame();
-            sc_global_unit player = Unit("Player");
-            player.HitUnit(Unit("Bandit Camp").transform);
-            Assert.True(Open(5));
-            Hub.ActivateWindow(false, 0);
-            player.HitUnit(Unit("Merovia Gate").transform);
-            Assert.True(Open(8));
-            Assert.Equal(Unit("Merovia Gate"), Hub.global_unit_1);
-            Assert.Equal(player, Hub.global_unit_0);
-            Hub.ActivateWindow(false, 0);
-            player.HitUnit(Unit("Sir Edric").transform);
-            Assert.False(Open(5) || Open(8));
-            Game.DeclareWarSingle(0, 1);
-            player.HitUnit(Unit("Sir Edric").transform);
-            Assert.True(Open(5));
-        }
-    }
-
-    static class MapTestExtensions
-    {
-        public static int Sum(this List<ClassGlobalTypeUnit> stacks)
-        {
-            int n = 0;
-            foreach (ClassGlobalTypeUnit s in stacks) n += s.count;
-            return n;
         }
     }
 }
