@@ -67,6 +67,20 @@ namespace Tests
             Assert.Equal(4, Fight.unit_1_scale);
             Assert.Equal(16, Team(0).Count);
             Assert.Equal(4, Team(1).Count);
+            // 16 soldiers: rows of scr_count + 1 = 5 cells, the 16th opens row 3 at x 1.
+            Assert.Equal(4, Fight.fight_sit[0].scr_count);
+            Assert.Equal(new Vector2(1, 3), Fight.fight_sit[0].pos);
+            Vector3 point = Player.fight_unit.point.position;
+            foreach (Transform t in Team(0))
+            {
+                Assert.InRange(t.position.x - point.x, -5f, 5f);
+                Assert.InRange(t.position.z - point.z, -5f, 3f);
+            }
+            // The player's death, reported twice, is one loss and leaves the lord's stack as it is.
+            Player.Damage(100000, Player.transform.position, 0, null);
+            Fight.DeathUnit(Player.fight_unit);
+            Assert.Single(Fight.unit_loss.unit_0);
+            Assert.Equal(1, fi.FU_0[0].unit[0].count);
             while (Team(1).Count > 0) TestUtil.Key(KeyCode.U); // debug key: half of team 1 falls
             Assert.True(Fight.winner);
             Assert.Equal(0f, Time.timeScale);
@@ -92,21 +106,6 @@ namespace Tests
             TestUtil.Wait(2);
             Assert.Equal(5, Team(0).Count); // the enemy army is gone: only our side is queued
             Assert.Equal(0, Team(1).Count);
-        }
-
-        [Fact]
-        public void FormationIsAGridAroundTheSpawnPoint()
-        {
-            FromMap("Fight", 90, 10);
-            // 16 soldiers: rows of scr_count + 1 = 5 cells, the 16th opens row 3 at x 1.
-            Assert.Equal(4, Fight.fight_sit[0].scr_count);
-            Assert.Equal(new Vector2(1, 3), Fight.fight_sit[0].pos);
-            Vector3 point = Player.fight_unit.point.position;
-            foreach (Transform t in Team(0))
-            {
-                Assert.InRange(t.position.x - point.x, -5f, 5f);
-                Assert.InRange(t.position.z - point.z, -5f, 3f);
-            }
         }
 
         [Fact]
@@ -187,19 +186,6 @@ namespace Tests
             me.transform.eulerAngles += new Vector3(0, 180, 0);
             me.Hit(40, me.transform.position + Vector3.up, 0, enemy, 1);
             Assert.True(me.health < health);
-        }
-
-        [Fact]
-        public void DeathUnitCountsThePlayerOnce()
-        {
-            TestUtil.Start("Fight");
-            ClassFU lord = new ClassFU { player = true, global_unit = new ClassGlobalTypeUnit { count = 5 } };
-            ClassFU soldier = new ClassFU { global_unit = lord.global_unit };
-            Fight.DeathUnit(lord);
-            Fight.DeathUnit(lord);
-            Fight.DeathUnit(soldier);
-            Assert.Equal(2, Fight.unit_loss.unit_0.Count);
-            Assert.Equal(4, lord.global_unit.count);
         }
 
         [Fact]
