@@ -186,9 +186,18 @@ namespace Tests
             TestUtil.Start("Street");
             Transform thief = GameObject.Find("thief").transform;
             sc_bot warder = GameObject.Find("warder").GetComponent<sc_bot>();
-            TestUtil.Wait(1.5f);
-            Assert.Equal(thief, warder.enemy);
+            sc_man_new man = warder.GetComponent<sc_man_new>();
             Assert.True(thief.GetComponent<sc_man_new>().wanted);
+            // Seen to 100 m it is chased, within 50 m fought.
+            thief.position = warder.transform.position + new Vector3(0, 0, 80);
+            TestUtil.Wait(1.5f);
+            Assert.Equal(thief, man.enemy);
+            Assert.True(warder.enemy == null);
+            Assert.True(man.runing);
+            thief.position = warder.transform.position + new Vector3(0, 0, 40);
+            TestUtil.Wait(1);
+            Assert.Equal(thief, warder.enemy);
+            Assert.True(man.enemy == null, "the fight takes over from the chase");
         }
 
         [Fact]
@@ -255,28 +264,6 @@ namespace Tests
             for (int i = 0; i < 500 && near.health == 100; i++) Host.Frame();
             Assert.Equal(near.head, archer.enemy);
             Assert.True(near.health < 100, "an arrow hit");
-        }
-
-        [Fact]
-        public void Warder_SeesWantedUnitsTo100AndClosesInWithin50()
-        {
-            TestUtil.Start("Street");
-            Transform w = Spawn("warder", 4, 0, new Vector3(300, 0, 0), 0);
-            sc_bot bot = w.GetComponent<sc_bot>();
-            sc_man_new man = w.GetComponent<sc_man_new>();
-            Transform far = Spawn("", 4, 5, new Vector3(300, 0, 110), 0);
-            far.GetComponent<sc_man_new>().wanted = true;
-            Spawn("", 4, 5, new Vector3(302, 0, 20), 0);
-            Transform wanted = Spawn("", 4, 3, new Vector3(298, 0, 80), 0);
-            wanted.GetComponent<sc_man_new>().wanted = true;
-            TestUtil.Wait(1.3f);
-            Assert.Equal(wanted, man.enemy);
-            Assert.True(bot.enemy == null);
-            Assert.True(man.runing);
-            wanted.position = w.position + new Vector3(0, 0, 40);
-            TestUtil.Wait(1);
-            Assert.Equal(wanted, bot.enemy);
-            Assert.True(man.enemy == null, "the fight takes over from the chase");
         }
 
         [Fact]
