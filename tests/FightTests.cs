@@ -235,17 +235,6 @@ namespace Tests
             Assert.Equal(0, Game.GetComponent<sc_player>().script_camera.index);
             TestUtil.Key(KeyCode.LeftControl);
             Assert.Equal(0.5f, me.speed);
-            me.Damage(100000, me.transform.position, 0, null);
-            TestUtil.Wait(3.5f);
-            Assert.Contains(Host.log, l => l.Contains("AdMobShow"));
-            Assert.Empty(Host.errors);
-        }
-
-        [Fact]
-        public void B5_SquadFollowsThePlayer()
-        {
-            TestUtil.Start("Fight");
-            TestUtil.Wait(4);
             TestUtil.Click("Squad");
             TestUtil.Click("Follow me");
             sc_bot_new bot = Team(0)[1].GetComponent<sc_bot_new>();
@@ -253,6 +242,10 @@ namespace Tests
             Assert.True(Vector3.Distance(bot.squad_target.position, Game.player.position) < 5);
             TestUtil.Key(KeyCode.Alpha1);
             Assert.Null(bot.squad_target);
+            me.Damage(100000, me.transform.position, 0, null);
+            TestUtil.Wait(3.5f);
+            Assert.Contains(Host.log, l => l.Contains("AdMobShow"));
+            Assert.Empty(Host.errors);
         }
 
         [Fact]
