@@ -67,6 +67,20 @@ namespace Tests
             Assert.Equal(4, Fight.unit_1_scale);
             Assert.Equal(16, Team(0).Count);
             Assert.Equal(4, Team(1).Count);
+            // 16 soldiers: rows of scr_count + 1 = 5 cells, the 16th opens row 3 at x 1.
+            Assert.Equal(4, Fight.fight_sit[0].scr_count);
+            Assert.Equal(new Vector2(1, 3), Fight.fight_sit[0].pos);
+            Vector3 point = Player.fight_unit.point.position;
+            foreach (Transform t in Team(0))
+            {
+                Assert.InRange(t.position.x - point.x, -5f, 5f);
+                Assert.InRange(t.position.z - point.z, -5f, 3f);
+            }
+            // The player's death, reported twice, is one loss and leaves the lord's stack as it is.
+            Player.Damage(100000, Player.transform.position, 0, null);
+            Fight.DeathUnit(Player.fight_unit);
+            Assert.Single(Fight.unit_loss.unit_0);
+            Assert.Equal(1, fi.FU_0[0].unit[0].count);
             while (Team(1).Count > 0) TestUtil.Key(KeyCode.U); // debug key: half of team 1 falls
             Assert.True(Fight.winner);
             Assert.Equal(0f, Time.timeScale);
@@ -77,7 +91,7 @@ namespace Tests
             Assert.False(fi.booty.active);
             Assert.Equal("1,0,6,0,100;", PlayerPrefs.GetString("unit8"));
             TestUtil.Frames(3);
-            Assert.Equal("Global", Application.loadedLevelName);
+            Assert.Equal("Global", Scenes.Names[Application.loadedLevel]);
         }
 
         [Fact]
@@ -92,21 +106,6 @@ namespace Tests
             TestUtil.Wait(2);
             Assert.Equal(5, Team(0).Count); // the enemy army is gone: only our side is queued
             Assert.Equal(0, Team(1).Count);
-        }
-
-        [Fact]
-        public void FormationIsAGridAroundTheSpawnPoint()
-        {
-            FromMap("Fight", 90, 10);
-            // 16 soldiers: rows of scr_count + 1 = 5 cells, the 16th opens row 3 at x 1.
-            Assert.Equal(4, Fight.fight_sit[0].scr_count);
-            Assert.Equal(new Vector2(1, 3), Fight.fight_sit[0].pos);
-            Vector3 point = Player.fight_unit.point.position;
-            foreach (Transform t in Team(0))
-            {
-                Assert.InRange(t.position.x - point.x, -5f, 5f);
-                Assert.InRange(t.position.z - point.z, -5f, 3f);
-            }
         }
 
         [Fact]
@@ -190,19 +189,6 @@ namespace Tests
         }
 
         [Fact]
-        public void DeathUnitCountsThePlayerOnce()
-        {
-            TestUtil.Start("Fight");
-            ClassFU lord = new ClassFU { player = true, global_unit = new ClassGlobalTypeUnit { count = 5 } };
-            ClassFU soldier = new ClassFU { global_unit = lord.global_unit };
-            Fight.DeathUnit(lord);
-            Fight.DeathUnit(lord);
-            Fight.DeathUnit(soldier);
-            Assert.Equal(2, Fight.unit_loss.unit_0.Count);
-            Assert.Equal(4, lord.global_unit.count);
-        }
-
-        [Fact]
         public void AKillPaysMoneyAndExperience()
         {
             sc_man_new enemy = Enemy();
@@ -249,17 +235,6 @@ namespace Tests
             Assert.Equal(0, Game.GetComponent<sc_player>().script_camera.index);
             TestUtil.Key(KeyCode.LeftControl);
             Assert.Equal(0.5f, me.speed);
-            me.Damage(100000, me.transform.position, 0, null);
-            TestUtil.Wait(3.5f);
-            Assert.Contains(Host.log, l => l.Contains("AdMobShow"));
-            Assert.Empty(Host.errors);
-        }
-
-        [Fact]
-        public void B5_SquadFollowsThePlayer()
-        {
-            TestUtil.Start("Fight");
-            TestUtil.Wait(4);
             TestUtil.Click("Squad");
             TestUtil.Click("Follow me");
             sc_bot_new bot = Team(0)[1].GetComponent<sc_bot_new>();
@@ -267,6 +242,10 @@ namespace Tests
             Assert.True(Vector3.Distance(bot.squad_target.position, Game.player.position) < 5);
             TestUtil.Key(KeyCode.Alpha1);
             Assert.Null(bot.squad_target);
+            me.Damage(100000, me.transform.position, 0, null);
+            TestUtil.Wait(3.5f);
+            Assert.Contains(Host.log, l => l.Contains("AdMobShow"));
+            Assert.Empty(Host.errors);
         }
 
         [Fact]

@@ -13,15 +13,14 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> press_q = new HashSet<KeyCode>(), hold_q = new HashSet<KeyCode>(), release_q = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), press_q = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static Touch[] touch_list = new Touch[0];
 
         public static Vector3 mousePosition { get; set; }
         public static Touch[] touches => (Touch[])touch_list.Clone();
 
-        public static bool GetKey(KeyCode key) => held.Contains(key) || down.Contains(key);
+        public static bool GetKey(KeyCode key) => down.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0;
@@ -30,24 +29,19 @@ namespace UnityEngine
         public static void SetAxis(string axisName, float value) => axes[axisName] = value;
         /// <summary>Host: next frame GetKeyDown and GetKey are true, the frame after GetKeyUp is.</summary>
         public static void Press(KeyCode key) => press_q.Add(key);
-        /// <summary>Host: a held key (GetKeyDown on the first frame, GetKeyUp on the frame after release).</summary>
-        public static void Hold(KeyCode key, bool on) { if (on) { hold_q.Add(key); release_q.Remove(key); } else { release_q.Add(key); hold_q.Remove(key); } }
 
         internal static void BeginFrame()
         {
-            down.Clear();
             up.Clear();
-            foreach (KeyCode k in pressed) if (!held.Contains(k)) up.Add(k);
-            pressed.Clear();
-            foreach (KeyCode k in press_q) { down.Add(k); pressed.Add(k); }
-            foreach (KeyCode k in hold_q) if (held.Add(k)) down.Add(k);
-            foreach (KeyCode k in release_q) if (held.Remove(k)) up.Add(k);
-            press_q.Clear(); hold_q.Clear(); release_q.Clear();
+            up.UnionWith(down);
+            down.Clear();
+            down.UnionWith(press_q);
+            press_q.Clear();
         }
 
         internal static void Reset()
         {
-            held.Clear(); down.Clear(); up.Clear(); press_q.Clear(); hold_q.Clear(); release_q.Clear(); pressed.Clear(); axes.Clear();
+            down.Clear(); up.Clear(); press_q.Clear(); axes.Clear();
             touch_list = new Touch[0];
             mousePosition = Vector3.zero;
         }
@@ -55,11 +49,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-        LeftShift = 304, LeftControl = 306,
-        Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+        Alpha1 = 49, Alpha2, Alpha3, L = 108, P = 112, R = 114, U = 117, V, Y = 121,
+        Keypad1 = 257, Keypad2, LeftShift = 304, LeftControl = 306, Mouse0 = 323, Mouse1
     }
 }

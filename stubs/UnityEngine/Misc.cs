@@ -92,7 +92,6 @@ namespace UnityEngine
         static int pending = -1;
         static bool loading;
         public static int loadedLevel { get; private set; }
-        public static string loadedLevelName { get; private set; } = "";
 
         /// <summary>Host: registers a scene; its index is the order of registration.</summary>
         public static void AddScene(string name, Action build) => scenes.Add((name, build));
@@ -121,13 +120,12 @@ namespace UnityEngine
                     foreach (GameObject g in Host.objects.ToArray())
                         if (ReferenceEquals(g._t._parent, null) && !g._keep && !g._asset) Host.DestroyNow(g, false);
                     loadedLevel = index;
-                    loadedLevelName = scenes[index].name;
                     scenes[index].build?.Invoke();
                 }
                 finally { loading = false; }
             }
         }
-        internal static void Reset() { pending = -1; loading = false; loadedLevel = 0; loadedLevelName = ""; }
+        internal static void Reset() { pending = -1; loading = false; loadedLevel = 0; }
     }
 
     public class Texture : Object { }
@@ -262,7 +260,7 @@ namespace UnityEngine
             return true;
         }
         public void ResetPath() { has_path = false; p.ClearCorners(); }
-        public NavMeshPath path { get => p; set { p = value; has_path = value.corners.Length > 0; if (has_path) dest = value.corners[value.corners.Length - 1]; } }
+        public NavMeshPath path => p;
         public bool hasPath => has_path;
         public bool pathPending => false;
         public Vector3 pathEndPosition => has_path ? dest : Pos;
