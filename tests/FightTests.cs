@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -55,6 +56,10 @@ namespace Tests
             Assert.True(Player.player);
             Assert.Null(Player.GetComponent<sc_bot_new>());
             Assert.True(TestUtil.Drawn("10 VS 10"));
+            // Knights wear either of their two bodies.
+            int[] bodies = Team(0).Select(t => t.GetComponent<sc_man_new>().body_random).ToArray();
+            Assert.Contains(233, bodies);
+            Assert.Contains(234, bodies);
             Assert.Empty(Host.errors);
         }
 
@@ -124,6 +129,11 @@ namespace Tests
             GameObject castle = GameObject.Find("castle");
             Assert.Equal("wall2", castle.renderer.material.mainTexture.name);
             Assert.True(castle.transform.FindChild("roof2").gameObject.activeSelf);
+            // The castle's test battle, too, has its defenders (team 1) come from the castle side.
+            TestUtil.Start("Castle");
+            TestUtil.Wait(4);
+            Assert.All(Team(1), t => Assert.True(t.position.x > 10));
+            Assert.All(Team(0), t => Assert.True(t.position.x < -10));
         }
 
         [Fact]
@@ -195,11 +205,13 @@ namespace Tests
             sc_player player = Game.GetComponent<sc_player>();
             sc_info info = Object.FindObjectOfType<sc_info>();
             int money = player.money, exp = info.experience;
+            Assert.Equal(info.money, money);
             enemy.health = 1;
             enemy.armor = 0;
             enemy.Damage(5, enemy.transform.position + Vector3.up * 1.9f, 0, Player);
             Assert.True(enemy.death);
             Assert.InRange(player.money - money, 50 * enemy.level, 59 * enemy.level);
+            Assert.Equal(player.money, info.money);
             Assert.Equal(exp + enemy.level * 7, info.experience);
         }
 

@@ -25,6 +25,14 @@ namespace Tests
             TestUtil.Click("Back");
         }
 
+        /// <summary>As a new start of the program: the game's data is read anew, the PlayerPrefs stay.</summary>
+        static void Restart()
+        {
+            Object.Destroy(GameObject.Find("Info"));
+            Application.LoadLevel("Global");
+            TestUtil.Frames(3);
+        }
+
         /// <summary>Picks a unit in the map window and travels there with the info window's Go.</summary>
         static void Travel(string caption, float seconds = 15)
         {
@@ -58,13 +66,34 @@ namespace Tests
             Assert.Equal(1, Time.timeScale);
             TestUtil.Click("Back");
             PlayerPrefs.DeleteKey("save");
+            Unit("Aldor Mill").NewClan(0);
+            Info.clan[0].respect[2] = Info.clan[2].respect[0] = -1;
+            Info.money = 777;
+            Info.AddInventory(53);
+            Info.global_unit[0].position = new Vector3(5, 0, 7);
             TestUtil.Click("Save");
             Assert.False(GameObject.Find("menu4").GetComponent<gui_button2>().down_pressed);
             TestUtil.Wait(0.2f);
             Assert.True(TestUtil.Drawn("Save"));
             Assert.Equal(1, PlayerPrefs.GetInt("save"));
+            // A new start continues the saved game.
+            Restart();
+            Assert.False(Open(27));
+            Assert.Equal(0, Unit("Aldor Mill").global_unit.clan);
+            Assert.Contains(5, Info.clan[0].building);
+            Assert.Equal(-1, Info.clan[2].respect[0]);
+            Assert.Equal(777, Info.money);
+            Assert.Equal(new[] { 53 }, Info.inventory);
+            Assert.Equal(new Vector3(5, 0, 7), Unit("Player").transform.position);
+            Assert.Equal("PlayerClan", Info.clan[0].name);
+            Assert.Equal(5, Info.global_unit[0].unit_count);
             TestUtil.Key(KeyCode.R);
             Assert.Equal(0, PlayerPrefs.GetInt("save"));
+            Restart();
+            Assert.True(Open(27));
+            Assert.Equal(1, Unit("Aldor Mill").global_unit.clan);
+            TestUtil.Click("OK");
+            TestUtil.Click("Back");
             Hub.Help(2);
             TestUtil.Wait(0.1f);
             Assert.True(TestUtil.Drawn("The inventory is full."));
@@ -226,6 +255,18 @@ namespace Tests
             TestUtil.Click("Back");
             Assert.True(Open(14));
             Assert.Null(Unit("Player").fight);
+            // A beaten player keeps his lord, as after a lost battle.
+            TestUtil.Click("Back");
+            Travel("Aldor Keep (11)");
+            TestUtil.Click("Fight");
+            TestUtil.Click("Auto fight");
+            Fights(30);
+            Assert.True(TestUtil.Drawn("Your army was beaten."));
+            Assert.Equal(1, Info.global_unit[0].unit_count);
+            Assert.True(Info.global_unit[0].unit[0].lord);
+            TestUtil.Click("Back");
+            TestUtil.Click("Units");
+            Assert.True(TestUtil.Drawn("Lord (1)"));
         }
 
         [Fact]
@@ -259,9 +300,13 @@ namespace Tests
             TestUtil.Click("Back");
             ClassBooty booty = Game.script_fight.booty;
             Assert.Equal(1000 + booty.money, Info.money);
-            Assert.True(booty.objects.Count > 0);
+            int items = booty.objects.Count;
+            Assert.True(items > 0);
             TestUtil.Click("Take all");
-            Assert.Equal(booty.objects.Count, Info.inventory.Count);
+            TestUtil.Click("Take all");
+            Assert.Equal(items, Info.inventory.Count);
+            Assert.Empty(booty.objects);
+            booty.objects.Add(53);
             Info.max_inventory = Info.inventory.Count;
             TestUtil.Click("Take");
             Assert.True(TestUtil.Drawn("The inventory is full."));
@@ -300,6 +345,12 @@ namespace Tests
             TestUtil.Click("53");
             Assert.Equal(53, Object.FindObjectOfType<gwn_shop>().unit.armor[4].value[0]);
             Assert.Equal(weapon, Info.clan[0].units[0].armor[4].value[0]);
+            Assert.True(TestUtil.Drawn("Greatsword"));
+            Info.max_inventory = 0;
+            TestUtil.Click("Buy");
+            Assert.True(TestUtil.Drawn("The inventory is full."));
+            Assert.Equal(1000, Info.money);
+            Info.max_inventory = 20;
             TestUtil.Click("Buy");
             Assert.Equal(300, Info.money);
             TestUtil.Click("Buy");

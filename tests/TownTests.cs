@@ -39,6 +39,9 @@ namespace Tests
                 Assert.True(Open(windows[i]), scenes[i]);
                 Assert.Equal(0, Time.timeScale);
                 Assert.False(Button(captions[i]));
+                TestUtil.Click("Back");
+                Assert.False(Open(windows[i]), scenes[i]);
+                Assert.Equal(1, Time.timeScale);
             }
             // Walking on past the keeper's area takes the button away again.
             TestUtil.Start("Goodsman");
@@ -78,11 +81,14 @@ namespace Tests
             TestUtil.Wait(4.5f);
             Assert.True(man.gameObject.activeSelf);
             Assert.True(GameObject.Find("body") == null);
-            // 60% of 500 at once, 40% into the medicament pool.
-            Assert.Equal(400, man.health);
-            Assert.Equal(200, Find<sc_player>().medicament);
+            // 60% of 500 at once, 40% into the medicament pool, which heals over time up to the maximum.
+            Assert.InRange(man.health, 400, 420);
+            Assert.Equal(600, man.health + Find<sc_player>().medicament);
             TestUtil.Wait(2);
             Assert.True(GameObject.Find("door_leaf").transform.localEulerAngles.y < 5, "the door closed again");
+            TestUtil.Wait(20);
+            Assert.Equal(500, man.health);
+            Assert.Equal(100, Find<sc_player>().medicament);
         }
 
         [Fact]
@@ -99,13 +105,14 @@ namespace Tests
                 TestUtil.Key(KeyCode.Mouse0);
                 TestUtil.Wait(1);
             }
-            Assert.Equal(800, player.money);
+            Assert.Equal(1300, player.money);
+            Assert.Equal(1300, Find<sc_info>().money);
             Assert.Equal(1, PlayerPrefs.GetInt("save"));
             // The next hit starts a new round of five.
             TestUtil.Key(KeyCode.Mouse0);
             TestUtil.Wait(1);
             Assert.Equal(1, target.score);
-            Assert.Equal(800, player.money);
+            Assert.Equal(1300, player.money);
         }
 
         [Fact]
@@ -118,6 +125,9 @@ namespace Tests
             Transform animal = game.animals[0];
             Assert.Contains(animal, forest.animals);
             Assert.InRange(Vector3.Distance(animal.position, Camera.main.transform.position), 25, 40);
+            // At the animal cap far animals still go.
+            Build.Set(forest, "max_animals", 0);
+            TestUtil.Wait(1.5f);
             animal.position += new Vector3(500, 0, 0);
             for (int i = 0; i < 40 && game.animals.Contains(animal); i++) TestUtil.Wait(1);
             Assert.DoesNotContain(animal, game.animals);
@@ -198,6 +208,7 @@ namespace Tests
             TestUtil.Wait(1);
             Assert.Equal(thief, warder.enemy);
             Assert.True(man.enemy == null, "the fight takes over from the chase");
+            Assert.True(Vector3.Angle(warder.transform.forward, thief.position - warder.transform.position) < 30, "the warder turns to the thief");
         }
 
         [Fact]

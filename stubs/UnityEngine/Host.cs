@@ -42,7 +42,6 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by messages and Debug.LogError texts (Unity logs them and goes on).</summary>
         public static List<string> errors = new List<string>();
         public static List<string> log = new List<string>();
-        public static bool echo = true;
         public static bool in_frame { get; private set; }
 
         public static void Reset()
@@ -204,7 +203,7 @@ namespace UnityEngine
             string text = e.GetType().Name + ": " + e.Message + " in " + (where != null ? where.GetType().Name + "." : "") + what + " (" + (where != null ? where.name : "") + ")";
             if (errors.Count < 1000) errors.Add(text + "\n" + e.StackTrace);
             string at = e.StackTrace == null ? "" : e.StackTrace.Split('\n')[0];
-            if (echo && reported.Add(text + at)) Console.Error.WriteLine(text + "\n" + e.StackTrace);
+            if (reported.Add(text + at)) Console.Error.WriteLine(text + "\n" + e.StackTrace);
         }
 
         // ---- registry, activation ----

@@ -33,7 +33,7 @@ namespace UnityEngine
         {
             string s = kind + (message == null ? "Null" : message.ToString());
             if (Host.log.Count < 10000) Host.log.Add(s);
-            if (Host.echo) Console.WriteLine(s);
+            Console.WriteLine(s);
         }
         public static void Log(object message) => Write("", message);
         public static void LogError(object message) { Write("Error: ", message); if (Host.errors.Count < 1000) Host.errors.Add("" + message); }
