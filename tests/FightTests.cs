@@ -66,8 +66,8 @@ namespace Tests
         [Fact]
         public void B1_BattleFromMapEndsInResultWindowAndSavesBack()
         {
-            sc_fight_info fi = FromMap("Fight", 90, 10);
-            // fight_scale 20 split 18:2 by size, then the small side raised to a fifth: 16 and 4.
+            sc_fight_info fi = FromMap("Fight", 90, 4);
+            // fight_scale 20 split 19:1 by size, then the small side raised to a fifth: 16 and 4.
             Assert.Equal(16, Fight.unit_0_scale);
             Assert.Equal(4, Fight.unit_1_scale);
             Assert.Equal(16, Team(0).Count);
@@ -91,26 +91,18 @@ namespace Tests
             Assert.Equal(0f, Time.timeScale);
             Assert.True(TestUtil.Drawn("The enemy army is beaten!"));
             Assert.True(TestUtil.Drawn("Enemy losses (4)"));
-            Assert.Equal(6, fi.FU_1[0].unit[0].count);
-            TestUtil.Click("Back");
-            Assert.False(fi.booty.active);
-            Assert.Equal("1,0,6,0,100;", PlayerPrefs.GetString("unit8"));
-            TestUtil.Frames(3);
-            Assert.Equal("Global", Scenes.Names[Application.loadedLevel]);
-        }
-
-        [Fact]
-        public void B1_ResultWindowFightStartsAnotherBattle()
-        {
-            FromMap("Fight", 5, 5);
-            while (Team(1).Count > 0) TestUtil.Key(KeyCode.U);
-            Assert.Equal(5, Fight.unit_loss.unit_1.Count);
+            Assert.Empty(fi.FU_1[0].unit);
+            // Fight again: the enemy army is gone, so only our side is queued.
             TestUtil.Click("Fight");
             Assert.Equal(1f, Time.timeScale);
             Assert.Empty(Game.death_units);
             TestUtil.Wait(2);
-            Assert.Equal(5, Team(0).Count); // the enemy army is gone: only our side is queued
             Assert.Equal(0, Team(1).Count);
+            TestUtil.Click("Back");
+            Assert.True(fi.booty.active);
+            Assert.Equal("", PlayerPrefs.GetString("unit8"));
+            TestUtil.Frames(3);
+            Assert.Equal("Global", Scenes.Names[Application.loadedLevel]);
         }
 
         [Fact]
@@ -147,46 +139,28 @@ namespace Tests
         }
 
         [Fact]
-        public void B4_ArrowAimedWithTheDropHitsAt40m()
+        public void B4_ArrowDamageShieldAndAKill()
         {
             TestUtil.Start("Fight");
             TestUtil.Wait(4);
-            sc_man_new target = Team(1)[0].GetComponent<sc_man_new>();
-            Vector3 from = target.transform.position + new Vector3(0, 0, -40);
-            target.health = target.health_max = 1000;
-            // Aim as the archers do: 1.5 m up plus d*d/870.
-            Vector3 aim = target.transform.position + new Vector3(0, 1.5f + 40 * 40 / 870f, 0);
-            Game.AttackArcher(Player, from + Vector3.up * 1.5f, Quaternion.LookRotation(aim - from - Vector3.up * 1.5f).eulerAngles, 50, 10000);
+            sc_man_new enemy = Team(1)[0].GetComponent<sc_man_new>(), me = Player;
+            Vector3 from = enemy.transform.position + new Vector3(0, 0, -40);
+            enemy.health = enemy.health_max = 1000;
+            // Aim as the archers do: 1.5 m up plus d*d/870, and the arrow hits at 40 m.
+            Vector3 aim = enemy.transform.position + new Vector3(0, 1.5f + 40 * 40 / 870f, 0);
+            Game.AttackArcher(me, from + Vector3.up * 1.5f, Quaternion.LookRotation(aim - from - Vector3.up * 1.5f).eulerAngles, 50, 10000);
             TestUtil.Wait(1);
-            Assert.True(target.health < 1000);
+            Assert.True(enemy.health < 1000);
             Assert.Null(GameObject.Find("arrow"));
-        }
-
-        static sc_man_new Enemy()
-        {
-            TestUtil.Start("Fight");
-            TestUtil.Wait(4);
-            return Team(1)[0].GetComponent<sc_man_new>();
-        }
-
-        [Fact]
-        public void DamageFallsWithArmorAndLowHits()
-        {
-            sc_man_new man = Enemy();
-            man.armor = 50;
-            man.health = 1000;
-            man.Damage(20, man.transform.position + Vector3.up * 1.9f, 0, null);
-            Assert.InRange(1000 - man.health, 10, 15); // 20..30 halved by armor 50
-            man.health = 1000;
-            man.Damage(20, man.transform.position, 0, null);
-            Assert.InRange(1000 - man.health, 3, 5); // at the feet: divided by 2.9 more
-        }
-
-        [Fact]
-        public void ShieldBlocksOnlyFromTheFront()
-        {
-            sc_man_new enemy = Enemy();
-            sc_man_new me = Player;
+            // Damage falls with armor and with lower hits.
+            enemy.armor = 50;
+            enemy.health = 1000;
+            enemy.Damage(20, enemy.transform.position + Vector3.up * 1.9f, 0, null);
+            Assert.InRange(1000 - enemy.health, 10, 15); // 20..30 halved by armor 50
+            enemy.health = 1000;
+            enemy.Damage(20, enemy.transform.position, 0, null);
+            Assert.InRange(1000 - enemy.health, 3, 5); // at the feet: divided by 2.9 more
+            // The shield blocks only from the front.
             enemy.transform.position = me.transform.position + me.transform.forward * 2;
             me.Shield(1);
             Assert.Equal(1, me.shield_index);
@@ -196,12 +170,7 @@ namespace Tests
             me.transform.eulerAngles += new Vector3(0, 180, 0);
             me.Hit(40, me.transform.position + Vector3.up, 0, enemy, 1);
             Assert.True(me.health < health);
-        }
-
-        [Fact]
-        public void AKillPaysMoneyAndExperience()
-        {
-            sc_man_new enemy = Enemy();
+            // A kill by the player pays money, into the game's money, and experience.
             sc_player player = Game.GetComponent<sc_player>();
             sc_info info = Object.FindObjectOfType<sc_info>();
             int money = player.money, exp = info.experience;

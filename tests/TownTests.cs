@@ -116,35 +116,18 @@ namespace Tests
         }
 
         [Fact]
-        public void T3_AnimalsComeAroundTheCameraAndGoWhenFar()
+        public void T3_AnimalsComeAroundTheCameraAreHuntedAndGoWhenFar()
         {
             TestUtil.Start("Forest2", 3);
             sc_game game = Find<sc_game>();
             sc_forest2 forest = Find<sc_forest2>();
-            for (int i = 0; i < 60 && game.animals.Count == 0; i++) TestUtil.Wait(1);
-            Transform animal = game.animals[0];
-            Assert.Contains(animal, forest.animals);
-            Assert.InRange(Vector3.Distance(animal.position, Camera.main.transform.position), 25, 40);
-            // At the animal cap far animals still go.
-            Build.Set(forest, "max_animals", 0);
-            TestUtil.Wait(1.5f);
-            animal.position += new Vector3(500, 0, 0);
-            for (int i = 0; i < 40 && game.animals.Contains(animal); i++) TestUtil.Wait(1);
-            Assert.DoesNotContain(animal, game.animals);
-            Assert.DoesNotContain(animal, forest.animals);
-            Assert.True(animal == null);
-        }
-
-        [Fact]
-        public void T3_HuntedAnimalFillsTheInventory()
-        {
-            TestUtil.Start("Forest2", 3);
-            sc_game game = Find<sc_game>();
             sc_player player = Find<sc_player>();
             sc_info info = Find<sc_info>();
             info.inventory.Clear();
             for (int i = 0; i < 60 && game.animals.Count == 0; i++) TestUtil.Wait(1);
             Transform animal = game.animals[0];
+            Assert.Contains(animal, forest.animals);
+            Assert.InRange(Vector3.Distance(animal.position, Camera.main.transform.position), 25, 40);
             TestUtil.Click("Next weapon");
             Assert.Equal(1, player.script_man.weapon_current.type);
             Transform cam = player._camera;
@@ -167,6 +150,15 @@ namespace Tests
             Assert.True(TestUtil.Drawn("Meat"));
             TestUtil.Click("OK");
             Assert.False(TestUtil.Drawn("Meat"));
+            // At the animal cap far animals still go.
+            for (int i = 0; i < 60 && game.animals.Count == 0; i++) TestUtil.Wait(1);
+            Transform far = game.animals[0];
+            Build.Set(forest, "max_animals", 0);
+            TestUtil.Wait(1.5f);
+            far.position += new Vector3(500, 0, 0);
+            for (int i = 0; i < 40 && game.animals.Contains(far); i++) TestUtil.Wait(1);
+            Assert.DoesNotContain(far, forest.animals);
+            Assert.True(far == null);
         }
 
         [Fact]

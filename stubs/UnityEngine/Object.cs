@@ -130,12 +130,11 @@ namespace UnityEngine
             return l.ToArray();
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component => Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)c);
-        public Component GetComponentInParent(Type type)
+        public T GetComponentInParent<T>() where T : Component
         {
-            for (Transform t = _t; !ReferenceEquals(t, null); t = t._parent) { Component c = t._go.GetComponent(type); if (c != null) return c; }
+            for (Transform t = _t; !ReferenceEquals(t, null); t = t._parent) { T c = t._go.GetComponent<T>(); if (c != null) return c; }
             return null;
         }
-        public T GetComponentInParent<T>() where T : Component => (T)GetComponentInParent(typeof(T));
 
         public Renderer renderer => GetComponent<Renderer>();
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
