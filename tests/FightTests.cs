@@ -49,7 +49,7 @@ namespace Tests
         public void B1_TestBattleSpawnsTenAgainstTen()
         {
             TestUtil.Start("Fight");
-            Assert.Equal(0, Game.units.Count);
+            Assert.Empty(Game.units);
             TestUtil.Wait(4);
             Assert.Equal(10, Team(0).Count);
             Assert.Equal(10, Team(1).Count);
@@ -97,7 +97,7 @@ namespace Tests
             Assert.Equal(1f, Time.timeScale);
             Assert.Empty(Game.death_units);
             TestUtil.Wait(2);
-            Assert.Equal(0, Team(1).Count);
+            Assert.Empty(Team(1));
             TestUtil.Click("Back");
             Assert.True(fi.booty.active);
             Assert.Equal("", PlayerPrefs.GetString("unit8"));
