@@ -67,7 +67,7 @@ public class gwn_booty : MonoBehaviour {
             }
             inventory.Reset();
         }
-        if (but_take.down_pressed)
+        if (but_take.down_pressed && script_game.script_fight.booty.objects.Count > 0)
         {
             if (script_info.inventory.Count < script_info.max_inventory)
             {

@@ -304,6 +304,7 @@ namespace Tests
             Assert.True(items > 0);
             TestUtil.Click("Take all");
             TestUtil.Click("Take all");
+            TestUtil.Click("Take");
             Assert.Equal(items, Info.inventory.Count);
             Assert.Empty(booty.objects);
             booty.objects.Add(53);

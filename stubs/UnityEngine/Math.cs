@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): vectors, quaternions, Mathf, Color, Rect, Ray, Random.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -53,7 +52,6 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public override bool Equals(object o) => o is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
         public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
-        public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
     }
 
     /// <summary>Unity conventions: Euler applies Z, then X, then Y; angles in degrees.</summary>
