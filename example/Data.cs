@@ -26,7 +26,7 @@ namespace Example
         /// <summary>A file of data/ read into T.</summary>
         public static T Load<T>(string file) => JsonSerializer.Deserialize<T>(File.ReadAllText(Path.Combine(Root, "data", file)), Opt);
 
-        /// <summary>Creates "Info" and "Language" unless the scene already has them.</summary>
+        /// <summary>Creates "Info" and "Language" unless the scene already has them; a saved game is loaded into the new Info.</summary>
         public static void Persistent()
         {
             if (GameObject.Find("Info") == null)
@@ -35,6 +35,7 @@ namespace Example
                 info.hand = Models("hand", 2);
                 info.hair = Models("hair", 3);
                 info.head = Models("head", 3);
+                info.Load();
             }
             if (GameObject.Find("Language") == null) Make<sc_language>("Language", "language.json");
         }

@@ -114,7 +114,8 @@ public class sc_info : MonoBehaviour
 
 	/// <summary>
 	/// Reads back what Save wrote, when a save exists ("save" is 1), into these fields, the clans'
-	/// respect, the names typed for a new game, and the armies and towns in global_unit.
+	/// respect, the names typed for a new game, and the armies and towns in global_unit. The start
+	/// calls it before the map's armies exist, the map again once it has added them.
 	/// </summary>
 	public void Load () 
 	{
@@ -149,7 +150,11 @@ public class sc_info : MonoBehaviour
 			}
 		}
 		
-		global_unit[0].name = PlayerPrefs.GetString("player_name");
+		if (global_unit.Count > 0)
+		{
+			global_unit[0].name = PlayerPrefs.GetString("player_name");
+		}
+		
 		clan[0].name = PlayerPrefs.GetString("clan_name");
 		
 		for (int i = 0; i < global_unit.Count; i++)

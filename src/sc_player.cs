@@ -162,6 +162,7 @@ public class sc_player : MonoBehaviour {
 					// before the scene reloads, so the reloaded scene starts from these values.
 					if(but_restart.down_pressed){
 						PlayerPrefs.SetInt("money", 1000);
+						script_info.money = 1000;
 						script_game.ResetSave();
 						GameObject.Find("Weather").GetComponent<sc_weather>().SaveTime();
 						Application.LoadLevel(Application.loadedLevel);

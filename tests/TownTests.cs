@@ -95,6 +95,12 @@ namespace Tests
         public void T3_ForestTargetPaysAtFiveHits()
         {
             TestUtil.Start("Forest");
+            // A game saved with 1040, then a new start of the program: the scene begins from the save.
+            Find<sc_info>().money = 1040;
+            Find<sc_info>().Save();
+            Object.Destroy(GameObject.Find("Info"));
+            Application.LoadLevel("Forest");
+            TestUtil.Frames(3);
             sc_player player = Find<sc_player>();
             sc_object_score target = Find<sc_object_score>();
             TestUtil.Wait(0.5f);
@@ -105,14 +111,18 @@ namespace Tests
                 TestUtil.Key(KeyCode.Mouse0);
                 TestUtil.Wait(1);
             }
-            Assert.Equal(1300, player.money);
-            Assert.Equal(1300, Find<sc_info>().money);
-            Assert.Equal(1, PlayerPrefs.GetInt("save"));
+            Assert.Equal(1340, player.money);
+            Assert.Equal(1340, Find<sc_info>().money);
+            Assert.Equal(1340, PlayerPrefs.GetInt("money"));
             // The next hit starts a new round of five.
             TestUtil.Key(KeyCode.Mouse0);
             TestUtil.Wait(1);
             Assert.Equal(1, target.score);
-            Assert.Equal(1300, player.money);
+            Assert.Equal(1340, player.money);
+            // Restart reloads the scene with 1000 and the save cleared.
+            TestUtil.Click("Restart");
+            Assert.Equal(1000, Find<sc_player>().money);
+            Assert.Equal(0, PlayerPrefs.GetInt("save"));
         }
 
         [Fact]
