@@ -118,8 +118,7 @@ public class global_windows : MonoBehaviour {
         }
         else if (button[4].down_pressed)
         {
-            // Unlike the other branches, this one never clears down_pressed, so the save repeats
-            // on every frame while the flag stays set.
+            button[4].down_pressed = false;
             script_game.VisualSave();
             script_info.Invoke("Save", 0.1f);
         }
@@ -136,6 +135,7 @@ public class global_windows : MonoBehaviour {
         else if (button[7].down_pressed || Input.GetKeyUp(KeyCode.R))
         {
             // Writes 0 to the "save" key. The R key triggers this branch as well.
+            button[7].down_pressed = false;
             PlayerPrefs.SetInt("save", 0);
         }
         else if (button_king.down_pressed)

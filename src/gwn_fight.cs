@@ -57,11 +57,11 @@ public class gwn_fight : MonoBehaviour {
             // auto-fight window 6.
             script_game.Booty();
             script_windows.ActivateWindow(true, 13);
-            // This clears button_units, not button_fight.
-            button_units.down_pressed = false;
+            button_fight.down_pressed = false;
         }
         if (button_auto_fight.down_pressed)
         {
+            button_auto_fight.down_pressed = false;
             adMobShow.Show();
             script_game.Booty();
             script_windows.ActivateWindow(true, 6);

@@ -125,6 +125,7 @@ public class gwn_menu_town : MonoBehaviour
 
         else if (button_oath.down_pressed)
         {
+            button_oath.down_pressed = false;
             sc_global_unit gu = script_player.player.GetComponent<sc_global_unit>();
 
             // Clan 0 means the player has no clan. A player already sworn to a different clan gets

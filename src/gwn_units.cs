@@ -141,7 +141,7 @@ public class gwn_units : MonoBehaviour {
 				}
 				// The upgrade panel closes once the stack is empty or too little experience is
 				// left for another upgrade.
-				if(_unit_0.count <= 0 || _unit_0.experience < _unit_0.experience_max){
+				if(_unit_0.count <= 0 || _unit_0.experience <= _unit_0.experience_max){
 					button_upgrade.enabled = false;
 					body_screen.gui.active = true;
 					if(upgrade){
@@ -150,8 +150,9 @@ public class gwn_units : MonoBehaviour {
 				}
 				if(_unit_0.count <= 0){
 					// The stack is removed before the recount, and the selection is then clamped
-					// so it still points at a valid entry.
+					// so it still points at a valid entry; the model and armor follow the new pick.
 					global_unit.unit.RemoveAt(script_windows.list_index_0);
+					script_windows.select_list_0 = true;
 				}
 				global_unit.ColculateSolders();
 				if(script_windows.list_index_0 >= global_unit.unit.Count){

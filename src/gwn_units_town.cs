@@ -64,6 +64,7 @@ public class gwn_units_town : MonoBehaviour {
 			script_windows.select_list_1 = false;
 		}
 		if(button_give_0.down_pressed){
+			button_give_0.down_pressed = false;
 			// Stack 0 of the first group is never handed over.
 			if(script_windows.list_index_0 > 0){
 				script_windows.global_unit_1.AddSoldersSingle(script_windows.global_unit_0.global_unit.unit[script_windows.list_index_0], false);
@@ -78,6 +79,7 @@ public class gwn_units_town : MonoBehaviour {
 			}
 		}
 		if(button_give_1.down_pressed){
+			button_give_1.down_pressed = false;
 			// Giving back requires recruit to be nonzero and the second group to keep at least one
 			// soldier after the move.
 			if(script_windows.global_unit_1.global_unit.recruit != 0 && 

@@ -35,6 +35,7 @@ public class gwn_war_peace : MonoBehaviour {
 		}
 		
 		if(button_back.down_pressed){
+			button_back.down_pressed = false;
 			script_windows.Back();
 		}
 		

@@ -307,7 +307,7 @@ public class sc_bot_new : MonoBehaviour {
 		for(int i=0;i<script_game.team_units[script_man.team_enemy]._transform.Count;i++){
 			target=script_game.team_units[script_man.team_enemy]._transform[i];
 			
-			sc_man_new _script_man=target.GetComponent<sc_man_new>();
+			sc_man_new _script_man=target ? target.GetComponent<sc_man_new>() : null;
 			if(target && target!=transform && !_script_man.death && _script_man.team!=script_man.team){
 				distance_current=Vector3.Distance(target.position,transform.position);
 				

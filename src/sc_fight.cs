@@ -568,7 +568,7 @@ public class sc_fight : MonoBehaviour {
 
     void Damage0 () {
         for (int i = 0; i < 10; i++) {
-            if (script_game.team_units[0]._transform.Count > 0) {
+            if (script_game.team_units[0]._transform.Count > 1) {
                 script_game.team_units[0]._transform[Random.Range(1, script_game.team_units[0]._transform.Count)].GetComponent<sc_man_new>().Damage(10000, Vector3.zero, 1, null);
             }
         }

@@ -62,7 +62,7 @@ public class sc_forest2 : MonoBehaviour {
         Invoke("CreateAnimal", Random.Range(5f, 10f));
         Invoke("DestroyAnimals", 1);
         int _type = Random.Range(0, 3);
-        if (_type == 0 || animals.Count > max_animals) {
+        if (_type == 0 || animals.Count >= max_animals) {
             return;
         }
         RaycastHit hit;

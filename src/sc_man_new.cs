@@ -237,12 +237,10 @@ public class sc_man_new : MonoBehaviour
 				
 		if (!player)
 		{
-			// The player's object stays; other corpses go after 20 seconds.
+			// The player's object stays; other corpses sink from 5 seconds and go after 20.
 			Destroy(gameObject, 20);
+			Invoke("DeathProcess", 5);
 		}
-		
-		// Starts the endless sinking loop in DeathProcess.
-		Invoke("DeathProcess", 5);
 		
 		if (unit.man)
 		{
@@ -418,9 +416,8 @@ public class sc_man_new : MonoBehaviour
 			if (!enemy || !temp_enemy)
 			{
 				RaycastHit hit;
-				// The direction's length is ignored for range here; the int argument is the max
-				// distance, so the layer mask is not applied.
-				bool raycast = Physics.Raycast(transform.position + new Vector3(0, 1.3f, 0), transform.TransformDirection(Vector3.forward * (weapon_current.info.info[1] + 0.7f)), out hit, (int)script_game.layer_mask_kick);
+				// Reaches as far as a locked blow: weapon reach (info[1]) plus 0.7.
+				bool raycast = Physics.Raycast(transform.position + new Vector3(0, 1.3f, 0), transform.TransformDirection(Vector3.forward * (weapon_current.info.info[1] + 0.7f)), out hit, weapon_current.info.info[1] + 0.7f, script_game.layer_mask_kick);
 				
 				if (raycast && hit.transform.GetComponent<sc_man_new>())
 				{
@@ -555,9 +552,7 @@ public class sc_man_new : MonoBehaviour
 		
 		int variant_hair = 1;
 		
-		// Only length 0 is checked, but index 1 is read, so body needs two entries once it has
-		// any.
-		if (_unit.body.Length > 0)
+		if (_unit.body.Length > 1)
 		{
 			variant_hair = _unit.body[1].value[Random.Range(0, _unit.body[1].value.Length)];
 		}

@@ -141,7 +141,7 @@ public class sc_player_new : MonoBehaviour {
 		
 		for(int i=0; i< script_game.team_units[script_man.team_enemy]._transform.Count; i++){
 			unit = script_game.team_units[script_man.team_enemy]._transform[i];
-			sc_man_new script = unit.GetComponent<sc_man_new>();
+			sc_man_new script = unit ? unit.GetComponent<sc_man_new>() : null;
 			if(unit && unit != player && script.team != script_man.team){
 				dist = Vector3.Distance(unit.position, player.position);
 				if(dist < max){

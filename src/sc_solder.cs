@@ -73,10 +73,8 @@ public class sc_solder : MonoBehaviour
 		for (int i = 0; i < script_game.team_units[script_bot.team_enemy]._transform.Count; i++)
 		{
 			_trans = script_game.team_units[script_bot.team_enemy]._transform[i];
-			sc_man_new temp_man = _trans.GetComponent<sc_man_new>();
+			sc_man_new temp_man = _trans ? _trans.GetComponent<sc_man_new>() : null;
 			
-			// The null check comes after GetComponent, so a destroyed entry still fails on the
-			// line above.
 			if (_trans && _trans != transform)
 			{
 				if (temp_man.team != script_man.team || script_man.enemy == _trans || fighter)
@@ -139,7 +137,7 @@ public class sc_solder : MonoBehaviour
 		for (int i = 0; i < script_game.team_units[script_bot.team_enemy]._transform.Count; i++)
 		{
 			_trans = script_game.team_units[script_bot.team_enemy]._transform[i];
-			sc_man_new temp_man = _trans.GetComponent<sc_man_new>();
+			sc_man_new temp_man = _trans ? _trans.GetComponent<sc_man_new>() : null;
 			
 			if (_trans && _trans != transform)
 			{

@@ -33,14 +33,12 @@ public class sc_test : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Returns the last touch that began this frame, with y flipped to measure from the top of the
-	/// screen; zero when there is none.
+	/// Returns the last touch that began this frame, in screen coordinates; zero when there is none.
 	/// </summary>
 	private Vector3 Touch(){
 		Vector3 v3 = Vector3.zero;
 		foreach(Touch touch in Input.touches){
 			Vector2 pos = touch.position;
-			pos.y = Screen.height - pos.y;
 			if(touch.phase == TouchPhase.Began){
 				v3 = pos;
 			}

@@ -44,8 +44,8 @@ public class sc_warder : MonoBehaviour
 			
 			if (script_man_enemy)
 			{
-				// Chase stops once the target is disabled, or while wanted is set.
-				if (script_man_enemy.wanted || !script_man_enemy.enabled)
+				// Chase stops once the target is disabled, or no longer wanted.
+				if (!script_man_enemy.wanted || !script_man_enemy.enabled)
 				{
 					script_man.runing = false;
 					script_man.enemy = null;
@@ -70,9 +70,9 @@ public class sc_warder : MonoBehaviour
 		for (int i = 0; i < script_game.units.Count; i++)
 		{
 			_trans = script_game.units[i];
-			sc_man_new temp_man = _trans.GetComponent<sc_man_new>();
+			sc_man_new temp_man = _trans ? _trans.GetComponent<sc_man_new>() : null;
 			
-			if (_trans && _trans != transform && temp_man.wanted)
+			if (temp_man && _trans != transform && temp_man.wanted)
 			{
 				height = Vector3.Distance(_trans.position, transform.position);
 				
@@ -111,9 +111,11 @@ public class sc_warder : MonoBehaviour
 				script_bot.enemy = null;
 			}
 		}
-		else if (script_bot.enemy)
+		else
 		{
 			script_bot.enemy = null;
+			script_man.runing = false;
+			script_man.enemy = null;
 		}
 	}
 }

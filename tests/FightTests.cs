@@ -170,6 +170,12 @@ namespace Tests
             me.transform.eulerAngles += new Vector3(0, 180, 0);
             me.Hit(40, me.transform.position + Vector3.up, 0, enemy, 1);
             Assert.True(me.health < health);
+            // The player's blow with no locked target reaches a foe ahead within the weapon's reach.
+            enemy.transform.position = me.transform.position + me.transform.forward * 2;
+            enemy.health = 1000;
+            me.enemy = null;
+            me.SendMessage("HitEnemy", 1);
+            Assert.True(enemy.health < 1000);
             // A kill by the player pays money, into the game's money, and experience.
             sc_player player = Game.GetComponent<sc_player>();
             sc_info info = Object.FindObjectOfType<sc_info>();

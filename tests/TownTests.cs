@@ -209,8 +209,17 @@ namespace Tests
             thief.position = warder.transform.position + new Vector3(0, 0, 40);
             TestUtil.Wait(1);
             Assert.Equal(thief, warder.enemy);
-            Assert.True(man.enemy == null, "the fight takes over from the chase");
+            Assert.Equal(thief, man.enemy);
             Assert.True(Vector3.Angle(warder.transform.forward, thief.position - warder.transform.position) < 30, "the warder turns to the thief");
+            // A thief that got away is chased again; one out of sight is given up.
+            thief.position = warder.transform.position + new Vector3(0, 0, 80);
+            TestUtil.Wait(1);
+            Assert.Equal(thief, man.enemy);
+            Assert.True(man.runing);
+            thief.position = warder.transform.position + new Vector3(0, 0, 150);
+            TestUtil.Wait(1);
+            Assert.True(man.enemy == null);
+            Assert.False(man.runing);
         }
 
         [Fact]
